@@ -1,0 +1,43 @@
+using System.Threading.Tasks;
+using TalviRa.BluetoothSDK.Extensions;
+using TalviRa.Messages;
+using TalviRa.Messages.Abstractions;
+using TalviRa.Messages.Enumerations;
+
+namespace TalviRa.BluetoothSDK.Commands
+{
+    public class WiFiScanCommand : BluetoothCommand
+    {
+        public event System.EventHandler<WiFiEventArgs> WiFiDiscovered;
+
+        protected override async Task Run()
+        {
+            var message = new WiFiScanMessage(Session.ToProtocolV2());
+            await Device.SendEncryptedMessageAsync(message, Session);
+        }
+
+        protected override void HandleMessage(IMessage message)
+        {
+            // The event report only confirms that scanning started; networks found arrive as
+            // separate scan responses.
+            if (message is EventReportMessage eventReport)
+            {
+                Logger.Debug($"WiFi: {eventReport}");
+                // Any status other than Scanning is treated as a failed scan start.
+                if (eventReport.Status == EventStatus.Scanning)
+                {
+                    Complete();
+                }
+                else
+                {
+                    Fail("Failed to start WiFi scan");
+                }
+            }
+            else if (message is WiFiScanResponseMessage wiFiScanResponseMessage)
+            {
+                WiFiDiscovered?.Invoke(this, new WiFiEventArgs(wiFiScanResponseMessage.SSID, wiFiScanResponseMessage.RSSI));
+                Logger.Verbose("Found WiFi: " + wiFiScanResponseMessage.SSID);
+            }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using Android.Content;
+
+using TalviRa.App.Resources;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace TalviRa.App.Droid.Renderers
+{
+    /// <summary>
+    /// Search bar renderer that paints the native control with the app's secondary background
+    /// colour.
+    /// </summary>
+    internal class InvitationSearchBarRenderer : SearchBarRenderer
+    {
+        public InvitationSearchBarRenderer(Context context) : base(context)
+        {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<SearchBar> e)
+        {
+            base.OnElementChanged(e);
+
+            // Control may be null when the element is being detached.
+            if (Control is not null)
+            {
+                var color = Colors.Get("SecondaryBackgroundColor").ToAndroid();
+                Control.SetBackgroundColor(color);
+            }
+        }
+    }
+}

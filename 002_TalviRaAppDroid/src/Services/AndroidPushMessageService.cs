@@ -1,0 +1,48 @@
+using Android.App;
+using Firebase.Messaging;
+using TalviRa.Abstractions;
+using TalviRa.App.Abstractions;
+using Prism;
+using StorageKey = TalviRa.App.Abstractions.StorageKey;
+
+namespace TalviRa.App.Droid.Services
+{
+    /// <summary>
+    /// Firebase entry point. Android creates it with a parameterless constructor, so dependencies
+    /// come from the Prism container instead of injection.
+    /// </summary>
+    [Service]
+    [IntentFilter(new[] {"com.google.firebase.MESSAGING_EVENT"})]
+    [IntentFilter(new[] {"com.google.firebase.INSTANCE_ID_EVENT"})]
+    public class AndroidPushMessageService : FirebaseMessagingService
+    {
+        private readonly ILogger _logger;
+        private readonly IStorage _storage;
+        private readonly IPushMessageService _pushMessageService;
+
+        // Requires the Prism application to be initialised before Firebase starts the service.
+        // Otherwise Current or Resolve would fail.
+        public AndroidPushMessageService()
+        {
+            _logger = (ILogger) PrismApplicationBase.Current.Container.Resolve(typeof(ILogger));
+            _storage = (IStorage) PrismApplicationBase.Current.Container.Resolve(typeof(IStorage));
+            _pushMessageService = (IPushMessageService) PrismApplicationBase.Current.Container.Resolve(typeof(IPushMessageService));
+        }
+        // Persists the token so other code can read it later under StorageKey.PushToken.
+        public override void OnNewToken(string token)
+        {
+            base.OnNewToken(token);
+
+            _logger.Verbose("Received new FCM token");
+            _storage.Store(StorageKey.PushToken, token);
+        }
+
+        public override void OnMessageReceived(RemoteMessage message)
+        {
+            base.OnMessageReceived(message);
+
+            _logger.Info("Push message received");
+            _pushMessageService.Handle(message.Data);
+        }
+    }
+}
