@@ -6,7 +6,7 @@ namespace TalviRa.Protocol;
 internal static class Utils
 {
     public static CryptoBox ToCryptoBox(this Envelope envelope) => new(envelope.Telegram.ToByteArray(),
-        envelope.Mac.ToByteArray(), envelope.Nonce.ToByteArray());
+        envelope.Mac.ToByteArray(), envelope.Nonce.ToByteArray(), System.BitConverter.GetBytes(envelope.PublicKeyId));
 
     public static Envelope ToEnvelope(this CryptoBox box, uint publicKeyId) => new()
     {
