@@ -96,9 +96,7 @@ namespace TalviRa.App.Services
             // Formats properties as "key: value" pairs separated by commas, e.g. "room:
             // kitchen,state: on".
             var propStr = properties == null ? string.Empty : string.Join(",", properties.Select(x => x.Key + ": " + x.Value));
-            // propStr is never null, so " - " is always appended, even when there are no
-            // properties.
-            var message = name + (propStr == null ? string.Empty : " - " + propStr);
+            var message = name + (string.IsNullOrEmpty(propStr) ? string.Empty : " - " + propStr);
             _logger.Verbose(FormatLogMessage(message, callerName, sourceFilePath, sourceLineNumber));
         }
 
