@@ -5,7 +5,7 @@ using TalviRa.Messages.Extensions;
 using TalviRa.Messages.Enumerations;
 using TalviRa.Messages.Protocols;
 
-namespace TalviRa.Messages.Messages.Communication
+namespace TalviRa.Messages
 {
     public class CommandResponseMessage : Message
     {

@@ -3,7 +3,7 @@ using TalviRa.Messages.Abstractions;
 using TalviRa.Messages.Enumerations;
 using TalviRa.Messages.Protocols;
 
-namespace TalviRa.Messages.Messages.Setup
+namespace TalviRa.Messages
 {
     public class ChallengeRequestMessage : Message
     {

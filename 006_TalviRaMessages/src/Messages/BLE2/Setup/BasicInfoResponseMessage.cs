@@ -7,7 +7,7 @@ using TalviRa.Messages.Enumerations;
 using TalviRa.Messages.Exceptions;
 using TalviRa.Messages.Protocols;
 
-namespace TalviRa.Messages.Messages.BLE2.Setup
+namespace TalviRa.Messages
 {
     public class BasicInfoResponseMessage : Message
     {
@@ -44,9 +44,7 @@ namespace TalviRa.Messages.Messages.BLE2.Setup
             var hardwareVersion = BitConverter.ToUInt32(data, offset);
             offset += 4;
 
-            // SubArray receives offset + UUIDLength as its second argument, the same position as
-            // the length parameter in the other SubArray calls here.
-            var uuid = data.SubArray(offset, offset + UUIDLength);
+            var uuid = data.SubArray(offset, UUIDLength);
             offset += UUIDLength;
 
             // The optional fields are detected from the total length alone, in fixed order:

@@ -1,0 +1,9 @@
+namespace TalviRa.Messages.Abstractions
+{
+    public interface IMessage
+    {
+        IMessageHeader Header { get; }
+
+        byte[] ToBytes();
+    }
+}

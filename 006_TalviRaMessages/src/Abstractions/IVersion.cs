@@ -1,0 +1,7 @@
+namespace TalviRa.Messages.Abstractions
+{
+    public interface IVersion
+    {
+        uint Application { get; }
+    }
+}
