@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
 using TalviRa.Abstractions;
 using TalviRa.App.Abstractions;
-using TalviRa.BluetoothSDK.Abstractions;
 using TalviRa.BluetoothSDK.Commands;
 using TalviRa.BluetoothSDK.Enumerations;
 using TalviRa.BluetoothSDK.Events;
@@ -28,11 +28,12 @@ namespace TalviRa.BluetoothSDK
     public class BluetoothDevice : IBluetoothDevice, INotifyPropertyChanged, IEquatable<BluetoothDevice>, IDisposable
     {
         private const double DisapearAfterInterval = 30 * 1000; //in milliseconds
+        private const double MaxTimeDriftSeconds = 60;
 
         private readonly ILogger _logger;
         private readonly IEncryptor _encryptor;
         private readonly IBluetoothService _bluetoothService;
-        private readonly ChunkCollector _collector;
+        private readonly Extensions.ChunkCollector _collector;
         private readonly Timer _lastSeenTimer;
         private readonly SemaphoreSlim _sendSemaphore = new SemaphoreSlim(1);
         private readonly RingBuffer _rssiMonitor = new RingBuffer(30);
@@ -58,7 +59,7 @@ namespace TalviRa.BluetoothSDK
             _logger = logger;
             _bluetoothService = bluetoothService;
             _encryptor = encryptor;
-            _collector = new ChunkCollector(logger, this);
+            _collector = new Extensions.ChunkCollector(logger, this);
             Peripheral = peripheral;
             AdvertisementData = advertisementData;
             ManufacturerID = AdvertisementData.ManufacturerId.Hex().Replace("-", string.Empty);
@@ -93,6 +94,11 @@ namespace TalviRa.BluetoothSDK
         public event EventHandler OnAdvertismentDataChanged;
         public event EventHandler<ConnectEventArgs> OnConnect;
         public event EventHandler OnDisconnect;
+
+        public IObservable<IBluetoothDevice> OnConnected => Observable.FromEventPattern<ConnectEventArgs>(h => OnConnect += h, h => OnConnect -= h).Select(_ => (IBluetoothDevice)this);
+        public IObservable<IBluetoothDevice> OnDisconnected => Observable.FromEventPattern(h => OnDisconnect += h, h => OnDisconnect -= h).Select(_ => (IBluetoothDevice)this);
+        public IObservable<IBluetoothDevice> OnAdvertismentChanged => Observable.FromEventPattern(h => OnAdvertismentDataChanged += h, h => OnAdvertismentDataChanged -= h).Select(_ => (IBluetoothDevice)this);
+        public IObservable<IBluetoothDevice> OnDisappear => this.WhenPropertyChanged(nameof(IsReachable)).Where(_ => !IsReachable).Select(_ => (IBluetoothDevice)this);
 
         public IPeripheral Peripheral
         {
@@ -192,6 +198,11 @@ namespace TalviRa.BluetoothSDK
             }
         }
 
+        /// <summary>
+        /// The lock's clock is more than a minute off the app's.
+        /// </summary>
+        public bool IsTimeInvalid => Math.Abs(Session.TimeDrift.TotalSeconds) > MaxTimeDriftSeconds;
+
         public DateTime LastSeen
         {
             get => _lastSeen;
@@ -286,7 +297,7 @@ namespace TalviRa.BluetoothSDK
 
         public void SetSlot(ushort slot)
         {
-            Session.KeyId = (KeyID)slot;
+            Session.KeyId = slot;
         }
 
         public void EnqueueCommand(IBluetoothCommand command, CommandPriority priority = CommandPriority.Low)
@@ -404,12 +415,12 @@ namespace TalviRa.BluetoothSDK
             }
 
             // A missing key is only tracked; the message is still sent.
-            if (session.KeyId == KeyID.NotAvailable)
+            if ((KeyID)session.KeyId == KeyID.NotAvailable)
             {
                 _logger.TrackEvent(AnalyticsEvent.SendingMessageWithoutKey, AnalyticsKey.ManufacturerId, ManufacturerID);
             }
 
-            var envelope = new Envelope(session.KeyId, message);
+            var envelope = new Envelope((KeyID)session.KeyId, message);
             var bytes = envelope.ToEncryptedBytes(_encryptor, session.AppPrivateKey, DeviceInfo.PublicKey);
 
             return await SendAsync(bytes);
@@ -417,7 +428,7 @@ namespace TalviRa.BluetoothSDK
 
         public async Task<bool> SendMessageAsync(IMessage message, IBluetoothSession session)
         {
-            var envelope = new Envelope(session.KeyId, message);
+            var envelope = new Envelope((KeyID)session.KeyId, message);
 
             return await SendEnvelopeAsync(envelope);
         }

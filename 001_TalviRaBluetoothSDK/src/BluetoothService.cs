@@ -12,7 +12,6 @@ using System.Timers;
 using TalviRa.Abstractions;
 using TalviRa.Abstractions.Exceptions;
 using TalviRa.App.Abstractions;
-using TalviRa.BluetoothSDK.Abstractions;
 using TalviRa.BluetoothSDK.Models;
 using TalviRa.Messages.Abstractions;
 using Newtonsoft.Json;
@@ -79,6 +78,13 @@ namespace TalviRa.BluetoothSDK
         public event EventHandler<BluetoothDeviceEventArgs> DeviceDiscovered;
 
         protected ILogger Logger { get; }
+
+        public IBleManager Manager => _bleManager;
+
+        public IObservable<IBluetoothDevice> WhenDeviceDiscovered =>
+            Observable.FromEventPattern<BluetoothDeviceEventArgs>(h => DeviceDiscovered += h, h => DeviceDiscovered -= h)
+                .Select(e => e.EventArgs.Device)
+                .Where(device => !device.IsInSetupMode);
 
         public static T Resolve<T>()
         {
@@ -179,6 +185,27 @@ namespace TalviRa.BluetoothSDK
 
             return foundDevice;
         }
+
+        /// <summary>
+        /// Takes the device if it is already known, in setup mode or not; otherwise the scan that
+        /// GetBluetoothDevice starts finds it. Emits the device once connected.
+        /// </summary>
+        public IObservable<IBluetoothDevice> ScanForPeripheral(string manufacturerID) =>
+            Observable.FromEventPattern<BluetoothDeviceEventArgs>(h => DeviceDiscovered += h, h => DeviceDiscovered -= h)
+                .Select(e => e.EventArgs.Device)
+                .Merge(Observable.Defer(() => Observable.Return(GetBluetoothDevice(manufacturerID))))
+                .Where(device => device != null && device.ManufacturerID.Equals(manufacturerID, StringComparison.InvariantCultureIgnoreCase))
+                .Take(1)
+                .SelectMany(device => device.ConnectWait());
+
+        /// <summary>
+        /// Peripherals whose name marks the Nordic DFU bootloader (e.g. "DfuTarg"), each once.
+        /// </summary>
+        public IObservable<IPeripheral> GetDFUs() =>
+            _bleManager.Scan()
+                .Select(result => result.Peripheral)
+                .Where(peripheral => peripheral.Name?.Contains("dfu", StringComparison.OrdinalIgnoreCase) == true)
+                .Distinct(peripheral => peripheral.Uuid);
 
         public IObservable<IBluetoothDevice> GetKnownDevice(string manufacturerId)
         {

@@ -1,6 +1,5 @@
 using System;
 using TalviRa.App.Abstractions;
-using TalviRa.BluetoothSDK.Abstractions;
 using TalviRa.Messages.Enumerations;
 
 namespace TalviRa.BluetoothSDK
@@ -10,16 +9,16 @@ namespace TalviRa.BluetoothSDK
         private readonly IApplicationKeys _applicationKeys;
         
         /// <summary>
-        /// Six bytes, all zero until assigned.
+        /// Zero until assigned; an Uno challenge is its upper six bytes.
         /// </summary>
-        public byte[] Challenge { get; set; } = new byte[6];
+        public ulong Challenge { get; set; }
 
         public BluetoothSession(IApplicationKeys applicationKeys)
         {
             _applicationKeys = applicationKeys;
         }
 
-        public KeyID KeyId { get; set; }
+        public uint KeyId { get; set; }
         public ushort Sequence { get; set; }
 
         public ushort NextSequenceNumber

@@ -1,4 +1,3 @@
-using TalviRa.BluetoothSDK.Abstractions;
 using TalviRa.BluetoothSDK.Commands;
 using TalviRa.BluetoothSDK.Events;
 using TalviRa.BluetoothSDK.Extensions;
@@ -257,7 +256,7 @@ namespace TalviRa.BluetoothSDK
             }
         }
 
-        private void Command_OnFailure(object sender, Abstractions.IBluetoothCommandFailedEventArgs args)
+        private void Command_OnFailure(object sender, IBluetoothCommandFailedEventArgs args)
         {
             _logger.Warn($"{sender.GetType().Name} - Command failed: {args.Message} \tMore commands?: {_commandQueue}");
             // An exception drops the whole queue, while any other failure removes only the failing
@@ -269,9 +268,9 @@ namespace TalviRa.BluetoothSDK
                     break;
 
                 default:
-                    if (sender is Abstractions.IBluetoothCommand)
+                    if (sender is IBluetoothCommand)
                     {
-                        _commandQueue.Remove(sender as Abstractions.IBluetoothCommand);
+                        _commandQueue.Remove(sender as IBluetoothCommand);
                     }
                     break;
             }

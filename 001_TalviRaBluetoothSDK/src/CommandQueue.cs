@@ -1,5 +1,4 @@
 using TalviRa.BluetoothSDK.Commands;
-using TalviRa.BluetoothSDK.Abstractions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

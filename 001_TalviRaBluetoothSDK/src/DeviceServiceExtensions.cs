@@ -8,9 +8,10 @@ namespace TalviRa.BluetoothSDK
         {
             switch (service)
             {
-                // Send and Receive share one GATT service, so both map to the same UUID.
+                // Send, Receive and the Uno message service are one GATT service, so all map to one UUID.
                 case DeviceService.Send:
                 case DeviceService.Receive:
+                case DeviceService.UnoMessageService:
                     return Guid.Parse("0000fe3f-0000-1000-8000-00805f9b34fb");
 				case DeviceService.SendHomeKit:
 					return Guid.Parse("00000044-0000-1000-8000-0026BB765291");

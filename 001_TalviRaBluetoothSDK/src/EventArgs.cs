@@ -1,4 +1,3 @@
-using TalviRa.BluetoothSDK.Abstractions;
 using TalviRa.Messages.Enumerations;
 using TalviRa.Messages.Extensions;
 using System;

@@ -1,5 +1,8 @@
 using System;
 using System.Reactive;
+using System.Threading.Tasks;
+using TalviRa.BluetoothSDK.Events;
+using TalviRa.Messages.Abstractions;
 
 namespace TalviRa.BluetoothSDK
 {
@@ -10,6 +13,15 @@ namespace TalviRa.BluetoothSDK
     public interface IBluetoothCommand
     {
         CommandPriority Priority { get; set; }
+
+        event EventHandler<BluetoothCommandEventArgs> OnCompleted;
+        event EventHandler<IBluetoothCommandFailedEventArgs> OnFailure;
+        event EventHandler<BluetoothCommandResponseFailedEventArgs> OnCommandError;
+
+        /// <summary>
+        /// Runs the command on the device; the queue calls it when the command's turn comes.
+        /// </summary>
+        Task Execute(IBluetoothDevice device, IBluetoothService service, IBluetoothSession session, IEncryptor encryption);
 
         /// <summary>
         /// Starts command execution

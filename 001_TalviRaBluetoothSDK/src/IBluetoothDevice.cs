@@ -1,10 +1,12 @@
 using TalviRa.BluetoothSDK.Events;
 using TalviRa.BluetoothSDK.Models;
+using TalviRa.Messages.Abstractions;
 using TalviRa.Messages.Enumerations;
 using TalviRa.Protocol;
 using Shiny.BluetoothLE;
 using System;
 using System.ComponentModel;
+using System.Threading.Tasks;
 
 namespace TalviRa.BluetoothSDK
 {
@@ -16,6 +18,13 @@ namespace TalviRa.BluetoothSDK
     {
         [Obsolete]
         event EventHandler<BasicInfoEventArgs> OnBasicInfoReceived;
+
+        /// <summary>
+        /// A whole Uno envelope arrived; the event-based commands read their replies from it.
+        /// </summary>
+        event EventHandler<EnvelopeReceivedEventArgs> OnDataReceived;
+        event EventHandler<ConnectEventArgs> OnConnect;
+        event EventHandler OnDisconnect;
 
         /// <summary>
         /// Notifies when device and services are discovered
@@ -43,7 +52,7 @@ namespace TalviRa.BluetoothSDK
         /// DeviceInfo and AdvertisementData are settable so the scanner can refresh them on new
         /// data.
         /// </summary>
-        DeviceInfo DeviceInfo { get; set; }
+        IDeviceInfo DeviceInfo { get; set; }
         FridayDeviceType DeviceType { get; }
         IBluetoothSession Session { get; }
         IPeripheral Peripheral { get; }
@@ -103,5 +112,9 @@ namespace TalviRa.BluetoothSDK
         /// Drops all pending commands. Their observables may then never complete.
         /// </summary>
         void ResetCommandQueue();
+
+        Task<bool> SendAsync(byte[] bytes, DeviceService service = DeviceService.Send, DeviceCharacteristic characteristic = DeviceCharacteristic.Send);
+        Task<bool> SendEncryptedMessageAsync(IMessage message, IBluetoothSession session);
+        Task<bool> SendEncryptedEnvelopeAsync(IEnvelope envelope, IBluetoothSession session);
     }
 }

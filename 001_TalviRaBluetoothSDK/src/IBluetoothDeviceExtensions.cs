@@ -3,11 +3,10 @@ using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Security.Cryptography;
+using System.Threading.Tasks;
 using TalviRa.BluetoothSDK.Commands;
 using TalviRa.BluetoothSDK.Exceptions;
 using TalviRa.Protocol;
-using TalviRa.Sodium;
-using TalviRa.Utils;
 using Google.Protobuf;
 using Shiny.BluetoothLE;
 using static TalviRa.BluetoothSDK.BluetoothUtils;
@@ -30,7 +29,7 @@ namespace TalviRa.BluetoothSDK
 
                 // Subscriptions are made before connecting so an immediate connect or failure
                 // event is not missed.
-                device.Connect(autoConnect: true);
+                device.Connect(true);
 
                 return () =>
                 {
@@ -75,22 +74,22 @@ namespace TalviRa.BluetoothSDK
 
         #region Nordic UART communications
 
-        public static IDisposable SendDuoAsync(this IBluetoothDevice device, byte[] data)
+        public static Task SendDuoAsync(this IBluetoothDevice device, byte[] data)
         {
             return device.Peripheral.SendNordicUartAsync(data);
         }
 
-        internal static IDisposable SendDuoAsync(this IBluetoothDevice device, string message) =>
+        internal static Task SendDuoAsync(this IBluetoothDevice device, string message) =>
             device.SendDuoAsync(System.Text.Encoding.UTF8.GetBytes(message));
 
-        internal static IDisposable SendDuoEncryptedAsync(this IBluetoothDevice device, IMessage message, uint? publicKeyId = null)
+        internal static Task SendDuoEncryptedAsync(this IBluetoothDevice device, IMessage message, uint? publicKeyId = null)
         {
             Logger?.Debug($"Sending {message.GetType().Name} {message}");
             // An explicit publicKeyId overrides the session key id; the current session challenge
             // goes into the encrypted wrapper.
             return device.SendDuoAsync(message.WrapAndEncrypt(
                     device.Session.AppPrivateKey,
-                    device.DeviceInfo.PublicKey.ToByteArray(),
+                    device.DeviceInfo.PublicKey,
                     publicKeyId ?? device.Session.KeyId,
                     device.Session.Challenge
             )
@@ -115,7 +114,7 @@ namespace TalviRa.BluetoothSDK
                         try
                         {
                             // Try to deserialize protobuf message - could be encrypted or unencrypted
-                            var telegram = MessageSerializer.DecryptAndUnwrap(bytes, device.Session.AppPrivateKey, device.DeviceInfo?.PublicKey.ToByteArray());
+                            var telegram = MessageSerializer.DecryptAndUnwrap(bytes, device.Session.AppPrivateKey, device.DeviceInfo?.PublicKey);
 
                             // Update device's challenge
                             device.Session.Challenge = telegram.Challenge;

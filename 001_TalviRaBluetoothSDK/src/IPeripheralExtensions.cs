@@ -3,6 +3,7 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Text;
+using System.Threading.Tasks;
 using Shiny.BluetoothLE;
 
 namespace TalviRa.BluetoothSDK
@@ -46,7 +47,7 @@ namespace TalviRa.BluetoothSDK
         /// Sends data to the Nordic Duo via Bluetooth. Generic method, sends via characteristic RX of Nordic service, which has UUID 6e400002-b5a3-f393-e0a9-e50e24dcca9e.
         /// </summary>
         /// <param name="data">UTF8 encoded string of data</param>
-        internal static IDisposable SendNordicUartAsync(this IPeripheral peripheral, byte[] data)
+        internal static Task SendNordicUartAsync(this IPeripheral peripheral, byte[] data)
         {
             // Subscribing to the receive characteristic first means a reply sent straight after
             // this write is not missed.

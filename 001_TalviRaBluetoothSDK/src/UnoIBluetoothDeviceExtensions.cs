@@ -9,7 +9,6 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using TalviRa.BluetoothSDK.Exceptions;
-using TalviRa.Controls.Extensions;
 
 using TalviRa.Messages;
 using TalviRa.Messages.Abstractions;
@@ -80,7 +79,7 @@ namespace TalviRa.BluetoothSDK
                             {
                                 // The decrypt attempt uses the whole payload including the header.
                                 message = MessageFactory.Parse(bytes,
-                                    device.Session.AppPrivateKey, device.DeviceInfo.PublicKey.ToByteArray(),
+                                    device.Session.AppPrivateKey, device.DeviceInfo.PublicKey,
                                     BluetoothService.Resolve<IEncryptor>());
                             }
 
@@ -166,7 +165,7 @@ namespace TalviRa.BluetoothSDK
 
             var bytes = envelope.ToEncryptedBytes(_encryptor,
                 device.Session.AppPrivateKey,
-                device.DeviceInfo.PublicKey.ToByteArray());
+                device.DeviceInfo.PublicKey);
 
             return device.SendUnoAsync(bytes, DeviceService.UnoMessageService, DeviceCharacteristic.Send);
         }
@@ -187,7 +186,7 @@ namespace TalviRa.BluetoothSDK
 
             return device.SendUnoAsync(envelope.ToEncryptedBytes(_encryptor,
                 device.Session.AppPrivateKey,
-                device.DeviceInfo.PublicKey.ToByteArray()), DeviceService.UnoMessageService, DeviceCharacteristic.Send);
+                device.DeviceInfo.PublicKey), DeviceService.UnoMessageService, DeviceCharacteristic.Send);
         }
 
         /// <summary>
@@ -211,14 +210,10 @@ namespace TalviRa.BluetoothSDK
 
         private static Task EnsureSubscribedForUnoMessages(this IBluetoothDevice device)
         {
-            // KnownCharacteristic returns an observable, so this type test depends on that
-            // observable's runtime type; when it fails, no subscription is made.
-            if (device.Peripheral.KnownCharacteristic(DeviceService.UnoMessageService, DeviceCharacteristic.Receive) is IBleCharacteristic characteristic)
-            {
-                return characteristic.SubscribeForNotifications().ToTask();
-            }
-
-            return Task.CompletedTask;
+            // A characteristic that is not an IBleCharacteristic needs no subscribing.
+            return device.Peripheral.KnownCharacteristic(DeviceService.UnoMessageService, DeviceCharacteristic.Receive)
+                .Select(c => (c as IBleCharacteristic)?.SubscribeForNotifications() ?? Observable.Return(System.Reactive.Unit.Default))
+                .Switch().Take(1).ToTask();
         }
     }
 

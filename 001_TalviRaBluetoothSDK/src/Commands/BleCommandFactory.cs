@@ -1,5 +1,4 @@
 using TalviRa.Abstractions;
-using TalviRa.BluetoothSDK.Abstractions;
 using TalviRa.Messages.Enumerations;
 using System;
 using System.Linq;
@@ -15,7 +14,7 @@ namespace TalviRa.BluetoothSDK.Commands
         }
 
         /// <summary>
-        /// Finds the first non-interface type in this assembly that implements TBleCommand and
+        /// Finds the first concrete, closed type in this assembly that implements TBleCommand and
         /// lives in the device type's namespace. The match is exact, so types in nested namespaces
         /// are not found. The type needs a public parameterless constructor.
         /// </summary>
@@ -26,7 +25,9 @@ namespace TalviRa.BluetoothSDK.Commands
 
             var implementation = implementations.FirstOrDefault(x => x.Namespace == DeviceTypeToNamespace(deviceType) &&
                                                               type.IsAssignableFrom(x) &&
-                                                              !x.IsInterface);
+                                                              !x.IsInterface &&
+                                                              !x.IsAbstract &&
+                                                              !x.IsGenericTypeDefinition);
             // If nothing matches, the case is logged before NotSupportedException is thrown.
             if (implementation == null)
             {
@@ -35,6 +36,27 @@ namespace TalviRa.BluetoothSDK.Commands
             }
 
             return (TBleCommand)Activator.CreateInstance(implementation);
+        }
+
+        public IReadCmd<T> CreateRead<T>(FridayDeviceType deviceType)
+            => CreateGeneric<IReadCmd<T>>(typeof(Duo.ReadCmd<>), deviceType);
+
+        public IWriteCmd<T> CreateWrite<T>(FridayDeviceType deviceType)
+            => CreateGeneric<IWriteCmd<T>>(typeof(Duo.WriteCmd<>), deviceType);
+
+        /// <summary>
+        /// Closes the generic command over the message type; only the device type the command is
+        /// written for gets one.
+        /// </summary>
+        private TBleCommand CreateGeneric<TBleCommand>(Type definition, FridayDeviceType deviceType)
+        {
+            if (definition.Namespace != DeviceTypeToNamespace(deviceType))
+            {
+                _logger.Report($"There is no implementation of {typeof(TBleCommand).Name} for {deviceType}");
+                throw new NotSupportedException();
+            }
+
+            return (TBleCommand)Activator.CreateInstance(definition.MakeGenericType(typeof(TBleCommand).GetGenericArguments()));
         }
 
         /// <summary>

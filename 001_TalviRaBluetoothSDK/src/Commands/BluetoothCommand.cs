@@ -1,6 +1,5 @@
 using TalviRa.Abstractions;
 using TalviRa.App.Exceptions;
-using TalviRa.BluetoothSDK.Abstractions;
 using TalviRa.BluetoothSDK.Events;
 using TalviRa.BluetoothSDK.Extensions;
 using TalviRa.Messages;
@@ -8,6 +7,8 @@ using TalviRa.Messages.Abstractions;
 using TalviRa.Messages.Extensions;
 using TalviRa.Messages.Protocols;
 using System;
+using System.Reactive;
+using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 
 namespace TalviRa.BluetoothSDK.Commands
@@ -82,6 +83,13 @@ namespace TalviRa.BluetoothSDK.Commands
                 Fail(ex);
             }
         }
+
+        /// <summary>
+        /// Runs the command again at once, e.g. after the lock asked for a new challenge. It counts
+        /// as one more attempt.
+        /// </summary>
+        public IObservable<Unit> Start(IBluetoothDevice device)
+            => Execute(device, null, device.Session, Encryptor ?? BluetoothService.Resolve<IEncryptor>()).ToObservable();
 
         protected abstract Task Run();
 
@@ -190,7 +198,7 @@ namespace TalviRa.BluetoothSDK.Commands
             }
             else if (message.Header.Protocol is ProtocolV2 protocolV2)
             {
-                Session.Challenge = protocolV2.Challenge;
+                Session.Challenge = protocolV2.ConvertUnoChallengeToUlong();
                 Session.Sequence = protocolV2.Sequence;
             }
 

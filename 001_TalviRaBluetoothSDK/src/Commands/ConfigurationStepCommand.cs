@@ -1,4 +1,3 @@
-using TalviRa.BluetoothSDK.Abstractions;
 using TalviRa.BluetoothSDK.Extensions;
 using TalviRa.Messages;
 using TalviRa.Messages.Abstractions;

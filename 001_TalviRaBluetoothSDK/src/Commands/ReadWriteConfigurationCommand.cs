@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using TalviRa.BluetoothSDK.Extensions;
-using TalviRa.BluetoothSDK.Abstractions;
 using TalviRa.Messages;
 using TalviRa.Messages.Abstractions;
 using TalviRa.Messages.Enumerations;

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using TalviRa.BluetoothSDK.Abstractions;
 using TalviRa.Messages;
 using TalviRa.Messages.Abstractions;
 using TalviRa.Messages.Enumerations;

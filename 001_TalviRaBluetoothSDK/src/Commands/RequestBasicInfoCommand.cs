@@ -8,7 +8,6 @@ using TalviRa.Messages.Abstractions;
 using TalviRa.Messages.Enumerations;
 using TalviRa.Messages.Extensions;
 using TalviRa.Messages.Protocols;
-using TalviRa.BluetoothSDK.Abstractions;
 
 namespace TalviRa.BluetoothSDK.Commands
 {

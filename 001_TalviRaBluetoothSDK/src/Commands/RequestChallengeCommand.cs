@@ -29,7 +29,7 @@ namespace TalviRa.BluetoothSDK.Commands
             {
                 if (responseMessage.Header.Protocol is ProtocolV2 protocol)
                 {
-                    Session.Challenge = protocol.Challenge;
+                    Session.Challenge = protocol.ConvertUnoChallengeToUlong();
                     Complete();
                 }
             }

@@ -1,4 +1,3 @@
-using TalviRa.BluetoothSDK.Abstractions;
 using System;
 
 namespace TalviRa.BluetoothSDK.Events

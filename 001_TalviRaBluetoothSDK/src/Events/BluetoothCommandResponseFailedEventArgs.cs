@@ -1,4 +1,3 @@
-using TalviRa.BluetoothSDK.Abstractions;
 using TalviRa.Messages;
 using TalviRa.Messages.Enumerations;
 

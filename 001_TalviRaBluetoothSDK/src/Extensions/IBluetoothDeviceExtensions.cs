@@ -3,7 +3,6 @@ using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Text;
 using System.Threading.Tasks;
-using TalviRa.BluetoothSDK.Abstractions;
 using Shiny.BluetoothLE;
 
 namespace TalviRa.BluetoothSDK.Extensions

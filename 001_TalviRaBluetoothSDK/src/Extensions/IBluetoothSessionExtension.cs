@@ -1,4 +1,4 @@
-using TalviRa.BluetoothSDK.Abstractions;
+using TalviRa.Messages;
 using TalviRa.Messages.Abstractions;
 using TalviRa.Messages.Enumerations;
 using TalviRa.Messages.Protocols;
@@ -23,7 +23,7 @@ namespace TalviRa.BluetoothSDK.Extensions
         /// </summary>
         public static ProtocolV2 ToProtocolV2(this IBluetoothSession session)
         {
-            return new ProtocolV2(session.NextSequenceNumber, session.Challenge);
+            return new ProtocolV2(session.NextSequenceNumber, session.GetUnoChallenge());
         }
 
         public static IMessageHeader ToMessageHeader(this IBluetoothSession session, MessageType type, ProtocolVersion protocolVersion)

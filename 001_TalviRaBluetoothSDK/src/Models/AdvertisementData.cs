@@ -23,6 +23,18 @@ namespace TalviRa.BluetoothSDK.Models
 			DeviceType = FridayDeviceType.Unknown;
 		}
         /// <summary>
+        /// Reads the bytes after the company id: manufacturer id (6 bytes), flags (1), state
+        /// (ushort, little-endian) and device type (1).
+        /// </summary>
+        public AdvertisementData(ushort companyIdentifier, byte[] data)
+        {
+            CompanyIdentifier = companyIdentifier;
+            ManufacturerId = data.SubArray(0, 6);
+            Flag = (AdvertisementFlag)data[6];
+            State = BitConverter.ToUInt16(data, 7);
+            DeviceType = (FridayDeviceType)data[9];
+        }
+        /// <summary>
         /// Dereferences ManufacturerData, so a null value throws here.
         /// </summary>
         public AdvertisementData(IAdvertisementData advertisementData) : this(advertisementData.ManufacturerData.CompanyId, advertisementData.ManufacturerData.Data) {}

@@ -1,5 +1,6 @@
 using TalviRa.Enums;
 using TalviRa.Messages.Enumerations;
+using LockState = TalviRa.Messages.Enumerations.LockState;
 
 namespace TalviRa
 {

@@ -10,7 +10,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
     /// <summary>
     /// Moves the lock and reports live angle and current readings until the move is confirmed.
     /// </summary>
-    internal class MoveLockCmd : BluetoothCommand<(int angle, int current)>, IMoveLockCmd
+    internal class MoveLockCmd : BluetoothCommand<(int Position, int ActualPosition)>, IMoveLockCmd
     {
         private IObservable<(int, int)> _hotObservable;
         private int _angle;
@@ -24,9 +24,9 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
             return this;
         }
 
-        public IObservable<(int angle, int current)> Execute(IBluetoothDevice device)
+        public IObservable<(int Position, int ActualPosition)> Execute(IBluetoothDevice device)
         {
-            return _hotObservable = this.EnqueueAndSubscribeForMessages<(int angle, int current)>(
+            return _hotObservable = this.EnqueueAndSubscribeForMessages<(int Position, int ActualPosition)>(
                 device,
                 (msg, obs) =>
                 {
@@ -46,7 +46,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                 });
         }
 
-        protected override IObservable<(int angle, int current)> Run(IBluetoothDevice device)
+        protected override IObservable<(int Position, int ActualPosition)> Run(IBluetoothDevice device)
         {
             var msg = new MoveLock
             {

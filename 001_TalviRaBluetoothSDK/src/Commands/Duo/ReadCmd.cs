@@ -2,7 +2,6 @@ using System;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
-using TalviRa.App.Xamarin.Utils;
 using TalviRa.Protocol;
 
 namespace TalviRa.BluetoothSDK.Commands.Duo

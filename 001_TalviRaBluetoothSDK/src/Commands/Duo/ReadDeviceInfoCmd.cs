@@ -1,6 +1,5 @@
 using System;
 using System.Reactive.Linq;
-using TalviRa.App.Xamarin.Utils;
 using TalviRa.BluetoothSDK.Commands.Duo;
 using TalviRa.BluetoothSDK.Exceptions;
 using TalviRa.Protocol;
@@ -41,6 +40,9 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                                 info.Softdevice = 0x100;
                             }
 
+                            // The device keeps what was read, so its public key serves the
+                            // encrypted commands.
+                            device.DeviceInfo = info;
                             obs.Respond(info);
                             break;
 

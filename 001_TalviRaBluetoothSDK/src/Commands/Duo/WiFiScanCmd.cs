@@ -3,8 +3,6 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using TalviRa.BluetoothSDK.Abstractions;
-using TalviRa.BluetoothSDK.Commands.Abstractions;
 using TalviRa.BluetoothSDK.Exceptions;
 using TalviRa.BluetoothSDK.Extensions;
 

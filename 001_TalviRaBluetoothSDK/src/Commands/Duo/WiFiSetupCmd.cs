@@ -2,8 +2,6 @@ using System;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using TalviRa.BluetoothSDK.Abstractions;
-using TalviRa.BluetoothSDK.Commands.Abstractions;
 using TalviRa.BluetoothSDK.Exceptions;
 using TalviRa.BluetoothSDK.Extensions;
 

@@ -1,6 +1,4 @@
 using System.Threading.Tasks;
-using TalviRa.BluetoothSDK.Abstractions;
-using TalviRa.BluetoothSDK.Commands.Abstractions;
 using TalviRa.Messages.Enumerations;
 
 namespace TalviRa.BluetoothSDK.Commands.Duo

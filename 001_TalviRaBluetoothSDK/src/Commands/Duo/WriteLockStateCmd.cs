@@ -3,8 +3,6 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using TalviRa.BluetoothSDK.Abstractions;
-using TalviRa.BluetoothSDK.Commands.Abstractions;
 using TalviRa.BluetoothSDK.Exceptions;
 using TalviRa.BluetoothSDK.Extensions;
 using TalviRa.Messages;
@@ -24,6 +22,16 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
 
         public LockOperation Operation { get; private set; }
         public int Angle { get; private set; }
+        public TalviRa.Enums.LockState State { get; private set; }
+
+        /// <summary>
+        /// Secure locks, any other state unlocks.
+        /// </summary>
+        public IWriteLockStateCmd SetDesiredState(TalviRa.Enums.LockState state)
+        {
+            this.State = state;
+            return Init(state == TalviRa.Enums.LockState.Secure ? LockOperation.Lock : LockOperation.Unlock);
+        }
 
         public IWriteLockStateCmd Init(LockOperation operation)
         {

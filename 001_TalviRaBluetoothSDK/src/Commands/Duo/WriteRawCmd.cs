@@ -3,8 +3,6 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using TalviRa.BluetoothSDK.Abstractions;
-using TalviRa.BluetoothSDK.Commands.Abstractions;
 using TalviRa.BluetoothSDK.Exceptions;
 using TalviRa.BluetoothSDK.Extensions;
 
@@ -14,9 +12,9 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
     {
         public string? Message { get; private set; }
 
-        public IObservable<System.Reactive.Unit> Execute(IBluetoothDevice device)
+        public IObservable<string> Execute(IBluetoothDevice device)
         {
-            return Observable.Create<System.Reactive.Unit>(obs =>
+            return Observable.Create<string>(obs =>
             {
                 // Execution continues after this error, so the peripheral check and queueing still
                 // run.
@@ -35,7 +33,9 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                     text =>
                     {
                         Logger.Debug($"Received {text}");
-                        // Any first reply completes the command, whatever its content.
+                        // Any first reply is the result and completes the command, whatever its
+                        // content.
+                        obs.OnNext(text);
                         obs.OnCompleted();
                     });
 

@@ -1,9 +1,7 @@
 using System;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using TalviRa.BluetoothSDK.Commands.Abstractions;
 using TalviRa.BluetoothSDK.Extensions;
-using TalviRa.BluetoothSDK.Abstractions;
 using TalviRa.Messages;
 using TalviRa.Messages.Abstractions;
 using TalviRa.Messages.Enumerations;
@@ -30,6 +28,12 @@ namespace TalviRa.BluetoothSDK.Commands.Uno
                 // queued command.
                 return () => OnState -= handler;
             }).Do(_ => {}, Fail, Complete);
+
+        /// <summary>
+        /// Locked reads as Secure, Unlocked as Unsecure.
+        /// </summary>
+        IObservable<TalviRa.Enums.LockState> IObservableBleCmd<TalviRa.Enums.LockState>.Execute(IBluetoothDevice device) =>
+            Execute(device).Select(state => state == LockState.Locked ? TalviRa.Enums.LockState.Secure : TalviRa.Enums.LockState.Unsecure);
 
         protected override async Task Run()
         {

@@ -1,7 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using TalviRa.BluetoothSDK.Abstractions;
-using TalviRa.BluetoothSDK.Commands.Abstractions;
 using TalviRa.BluetoothSDK.Extensions;
 using TalviRa.Messages;
 using TalviRa.Messages.Abstractions;

@@ -2,8 +2,6 @@ using System;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using TalviRa.BluetoothSDK.Abstractions;
-using TalviRa.BluetoothSDK.Commands.Abstractions;
 using TalviRa.BluetoothSDK.Extensions;
 using TalviRa.Messages;
 using TalviRa.Messages.Abstractions;
@@ -22,6 +20,16 @@ namespace TalviRa.BluetoothSDK.Commands.Uno
         private const uint MinimumProtocolV2SupportVersion = 94;
         
         public LockOperation Operation { get; private set; }
+        public TalviRa.Enums.LockState State { get; private set; }
+
+        /// <summary>
+        /// Secure locks, any other state unlocks.
+        /// </summary>
+        public IWriteLockStateCmd SetDesiredState(TalviRa.Enums.LockState state)
+        {
+            State = state;
+            return Init(state == TalviRa.Enums.LockState.Secure ? LockOperation.Lock : LockOperation.Unlock);
+        }
 
         public IWriteLockStateCmd Init(LockOperation operation)
         {

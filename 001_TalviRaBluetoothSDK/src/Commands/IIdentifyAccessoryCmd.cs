@@ -1,0 +1,11 @@
+using System.Reactive;
+
+namespace TalviRa.BluetoothSDK.Commands
+{
+    /// <summary>
+    /// Makes the lock show itself.
+    /// </summary>
+    public interface IIdentifyAccessoryCmd : IObservableBleCmd<Unit>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace TalviRa.BluetoothSDK.Exceptions
+{
+    public class CommandException : Exception
+    {
+        public CommandException(string message) : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace TalviRa.BluetoothSDK.Exceptions
+{
+    public class ConnectionFailedException : Exception
+    {
+        public ConnectionFailedException(string message) : base(message)
+        {
+        }
+    }
+}
