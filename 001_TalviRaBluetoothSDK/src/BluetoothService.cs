@@ -340,6 +340,8 @@ namespace TalviRa.BluetoothSDK
             _fridayDevices[id] = device;
             device.OnDisconnect += Device_OnDisconnect;
             DeviceDiscovered?.Invoke(this, new BluetoothDeviceEventArgs(device));
+            // A device first seen in setup mode raises no IsInSetupMode change, so it is reported here.
+            if (device.IsInSetupMode) DeviceNeedingSetup?.Invoke(this, new BluetoothDeviceEventArgs(device));
         }
 
         private void Device_OnDisconnect(object sender, EventArgs e)

@@ -1,7 +1,6 @@
 using TalviRa.App.Abstractions;
 using TalviRa.App.Models;
 using TalviRa.App.Utils;
-using Shiny.Infrastructure;
 using Shiny.Locations;
 using System;
 using System.Collections.Generic;

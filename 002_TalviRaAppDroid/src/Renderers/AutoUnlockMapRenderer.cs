@@ -13,6 +13,8 @@ using Xamarin.Forms.Platform.Android;
 using Map = Xamarin.Forms.Maps.Map;
 using Region = TalviRa.App.Models.Region;
 
+[assembly: ExportRenderer(typeof(AutoUnlockMap), typeof(TalviRa.App.Droid.Renderers.AutoUnlockMapRenderer))]
+
 namespace TalviRa.App.Droid.Renderers
 {
     /// <summary>

@@ -5,6 +5,8 @@ using TalviRa.App.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(SearchBar), typeof(TalviRa.App.Droid.Renderers.InvitationSearchBarRenderer))]
+
 namespace TalviRa.App.Droid.Renderers
 {
     /// <summary>

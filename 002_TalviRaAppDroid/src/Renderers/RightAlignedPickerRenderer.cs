@@ -3,6 +3,8 @@ using Android.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Picker), typeof(TalviRa.App.Droid.Renderers.RightAlignedPickerRenderer))]
+
 namespace TalviRa.App.Droid.Renderers
 {
     /// <summary>

@@ -184,7 +184,7 @@ namespace TalviRa.App.Droid.Services
                 _logger.Warn($"Scan failed. Error: '{errorCode}'");
                 // Any scan failure puts ScanSubject into a permanent error state. IsScanning is
                 // not reset here.
-                _service.ScanSubject.OnError(new BleScanException(errorCode));
+                _service.ScanSubject.OnError(new BleScanException((int)errorCode));
             }
         }
 

@@ -31,9 +31,9 @@ namespace TalviRa.App.Droid.Services
                 // With no filename given, the update uses the default firmware zip location.
                 filename ??= GetDefaultFileLocation();
 
-                // Requires a Shiny Android Peripheral. Any other IPeripheral fails here with a
+                // Requires the app's AndroidPeripheral. Any other IPeripheral fails here with a
                 // null dereference.
-                var deviceAddress = (peripheral as Peripheral)!.Native.Address;
+                var deviceAddress = (peripheral as Bluetooth.AndroidPeripheral)!.Native.Address;
 
                 // Keeps the bond after the update and waits 300 ms before each data object is
                 // prepared.

@@ -48,7 +48,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
         public bool IsNotifying { get; private set; }
 
 
-        public CharacteristicProperties Properties => _native.Properties;
+        public CharacteristicProperties Properties => (CharacteristicProperties)_native.Properties;
 
 
         internal AndroidGattService NativeService { get; }
@@ -83,7 +83,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
         {
             return this.SubscribeForNotifications()
                 .Select(_ => this.OnNotificationValue()
-                .Select(data => new CharacteristicGattResult(this, data, Notification)))
+                .Select(data => new CharacteristicGattResult(this, data, CharacteristicResultType.Notification)))
                 .Merge();
         }
 

@@ -12,6 +12,7 @@ using TalviRa.BluetoothSDK;
 using TalviRa.BluetoothSDK.Exceptions;
 using TalviRa;
 using Shiny.BluetoothLE;
+using BluetoothDevice = Android.Bluetooth.BluetoothDevice;
 
 namespace TalviRa.App.Droid.Services.Bluetooth
 {

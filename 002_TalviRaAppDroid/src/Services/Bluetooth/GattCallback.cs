@@ -21,21 +21,23 @@ namespace TalviRa.App.Droid.Services.Bluetooth
         readonly Subject<(BluetoothGatt, BluetoothGattDescriptor, GattStatus)> _wroteDescriptorSubject = new Subject<(BluetoothGatt, BluetoothGattDescriptor, GattStatus)>();
 
 
-        public IObservable<(BluetoothGatt peripheral, GattStatus status, ProfileState newState)> ConnectionStateChanged
+        public BluetoothGatt Gatt { get; private set; }
+
+        public IObservable<(BluetoothGatt gatt, GattStatus status, ProfileState state)> ConnectionStateChanged
             => this._connectionChangedSubject;
 
-        public IObservable<(BluetoothGatt peripheral, GattStatus status)> ServicesDiscovered
+        public IObservable<(BluetoothGatt gatt, GattStatus status)> ServicesDiscovered
             => this._servicesSubject;
 
         public IObservable<(BluetoothGatt gatt, int mtu, GattStatus status)> MtuChanged
             => this._mtuSubject;
 
 
-        public IObservable<(BluetoothGatt gatt, BluetoothGattCharacteristic peripheral, GattStatus status)> WroteCharacteristic
+        public IObservable<(BluetoothGatt gatt, BluetoothGattCharacteristic characteristic, GattStatus status)> WroteCharacteristic
             => this._wroteCharacteristicSubject;
 
 
-        public IObservable<(BluetoothGatt gatt, BluetoothGattCharacteristic peripheral)> CharacteristicChanged
+        public IObservable<(BluetoothGatt gatt, BluetoothGattCharacteristic characteristic)> CharacteristicChanged
             => this._characteristicChangedSubject;
 
         public IObservable<(BluetoothGatt gatt, BluetoothGattDescriptor descriptor, GattStatus status)> WroteDescriptor
@@ -47,6 +49,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
             // Base is called first, then the event is pushed; subscribers run on the Android
             // binder thread that delivered the callback.
             base.OnConnectionStateChange(gatt, status, newState);
+            this.Gatt = gatt;
             this._connectionChangedSubject.OnNext((gatt, status, newState));
         }
 

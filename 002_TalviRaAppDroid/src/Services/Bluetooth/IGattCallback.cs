@@ -1,4 +1,5 @@
 using System;
+using System.Reactive.Linq;
 
 using Android.Bluetooth;
 
@@ -10,6 +11,11 @@ namespace TalviRa.App.Droid.Services.Bluetooth
     /// </summary>
     interface IGattCallback
     {
+        /// <summary>
+        /// The GATT connection the callbacks last reported on.
+        /// </summary>
+        BluetoothGatt Gatt { get; }
+
         IObservable<(BluetoothGatt gatt, GattStatus status, ProfileState state)> ConnectionStateChanged { get; }
 
 
@@ -29,5 +35,21 @@ namespace TalviRa.App.Droid.Services.Bluetooth
 
 
         IObservable<(BluetoothGatt gatt, BluetoothGattDescriptor descriptor, GattStatus status)> WroteDescriptor { get; }
+    }
+
+    static class GattCallbackExtensions
+    {
+        /// <summary>
+        /// Listens for the first matching write result, then sends the request, so a fast reply is
+        /// not missed. Disposing stops listening.
+        /// </summary>
+        public static IDisposable DoRequest(this IGattCallback callbacks, Action<IGattCallback> request,
+            Func<(BluetoothGatt gatt, BluetoothGattCharacteristic characteristic, GattStatus status), bool> filter,
+            Action<(BluetoothGatt gatt, BluetoothGattCharacteristic characteristic, GattStatus status)> onResult)
+        {
+            var subscription = callbacks.WroteCharacteristic.Where(filter).Take(1).Subscribe(onResult);
+            request(callbacks);
+            return subscription;
+        }
     }
 }

@@ -17,7 +17,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
 
 
         public DateTime Oldest
-            => _times[(_index + 1) % Size];
+            => _times[_index];
 
 
         int Size 

@@ -1,0 +1,12 @@
+namespace TalviRa.App.Models
+{
+    /// <summary>
+    /// Steps of a firmware update.
+    /// </summary>
+    public enum DFUStatus
+    {
+        DeviceConnected,
+        Started,
+        Completed
+    }
+}

@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Threading.Tasks;
+using Prism;
+using Shiny;
+using Shiny.BluetoothLE;
+using Shiny.Locations;
+using TalviRa.AndroidHost;
+using TalviRa.App;
+using TalviRa.App.Abstractions;
+using TalviRa.App.Droid;
+using TalviRa.App.Droid.Services;
+using TalviRa.BluetoothSDK;
+using Xunit;
+
+namespace TalviRa.Tests.App
+{
+    /// <summary>
+    /// The booted app lives on for the rest of the run and its boot puts the default locks in range
+    /// anew, so these tests run alone, after the parallel ones.
+    /// </summary>
+    [CollectionDefinition(nameof(AppStartTests), DisableParallelization = true)]
+    [Collection(nameof(AppStartTests))]
+    public class AppStartTests
+    {
+        const string SetupLock = "A1B2C3D4E5F6";
+        const string OtherLock = "B1B2C3D4E5F6";
+
+        /// <summary>
+        /// J1: the app boots as the launcher boots it, shares one instance of each head service
+        /// between Prism and Shiny, and its scan reports the locks that come into range.
+        /// </summary>
+        [Fact]
+        public async Task AppBootsAndItsScanReportsTheLocks()
+        {
+            Host.Boot();
+
+            var bluetooth = MainApp.Resolve<IBluetoothService>();
+            var manager = MainApp.Resolve<IBleManager>();
+            Assert.IsType<AndroidBluetoothService>(manager);
+            Assert.Same(manager, ShinyBLE.Central);
+            Assert.Same(manager, bluetooth.Manager);
+            Assert.Same(manager, PrismApplicationBase.Current.Container.Resolve(typeof(IBleManager)));
+            var geofence = MainApp.Resolve<IGeofenceService>();
+            Assert.IsType<GeofenceService>(geofence);
+            Assert.Same(geofence, MainApp.Resolve<IGeofenceDelegate>());
+
+            var discovered = new ConcurrentDictionary<string, bool>();
+            var needingSetup = new ConcurrentDictionary<string, bool>();
+            bluetooth.DeviceDiscovered += (sender, args) => discovered[args.Device.ManufacturerID] = true;
+            bluetooth.DeviceNeedingSetup += (sender, args) => needingSetup[args.Device.ManufacturerID] = true;
+
+            // These locks come into range only now, so no event is raised before the handlers exist.
+            var settings = Path.GetTempFileName();
+            File.WriteAllText(settings, $@"[{{ ""kind"": ""Duo"", ""manufacturerId"": ""{SetupLock}"", ""setupMode"": true, ""setupCode"": ""111111"", ""state"": ""locked"" }},
+                                          {{ ""kind"": ""Uno"", ""manufacturerId"": ""{OtherLock}"", ""setupMode"": false, ""setupCode"": ""222222"", ""state"": ""unlocked"" }}]");
+            Host.RegisterLocks(settings);
+            File.Delete(settings);
+
+            for (var waited = 0; waited < 100 && !(discovered.ContainsKey(SetupLock) && discovered.ContainsKey(OtherLock) && needingSetup.ContainsKey(SetupLock)); waited++)
+            {
+                await Task.Delay(100);
+            }
+
+            Assert.True(discovered.ContainsKey(SetupLock) && discovered.ContainsKey(OtherLock));
+            Assert.True(needingSetup.ContainsKey(SetupLock));
+            Assert.False(needingSetup.ContainsKey(OtherLock));
+        }
+
+        /// <summary>
+        /// Android allows five scan starts in 30 seconds; the sixth waits for the window to pass.
+        /// </summary>
+        [Fact]
+        public void SixthScanStartWithinThirtySecondsIsDeferred()
+        {
+            Host.Boot();
+            var service = new AndroidBluetoothService();
+
+            for (var i = 0; i < 5; i++)
+            {
+                service.Scan();
+                Assert.True(service.IsScanning);
+                service.StopScan();
+            }
+
+            service.Scan();
+            Assert.False(service.IsScanning);
+        }
+    }
+}
