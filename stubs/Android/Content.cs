@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json;
 using Android.App;
 using Android.Content.Res;
 using Android.Database;
@@ -204,6 +205,39 @@ namespace Android.Content
             values.Put("name", Provider.Settings.Secure.AndroidId);
             values.Put("value", Convert.ToHexString(id, 0, 8).ToLowerInvariant());
             Insert(Net.Uri.Parse(SecureSettingsUri), values);
+            LoadContacts(Path.Combine(AppContext.BaseDirectory, "contacts.json"));
+        }
+
+        /// <summary>
+        /// The phone's address book, from a plain file beside the program: an array of
+        /// { name, phones, emails, photo }, where photo names an image file beside it.
+        /// </summary>
+        void LoadContacts(string path)
+        {
+            if (!File.Exists(path))
+                return;
+
+            using var json = JsonDocument.Parse(File.ReadAllText(path));
+            var id = 0;
+            foreach (var entry in json.RootElement.EnumerateArray())
+            {
+                var contactId = (++id).ToString();
+                var contact = new ContentValues();
+                contact.Put("_id", contactId);
+                contact.Put("display_name", entry.GetProperty("name").GetString());
+                if (entry.TryGetProperty("photo", out var photo))
+                    contact.Put("photo_thumb_uri", new System.Uri(Path.Combine(Path.GetDirectoryName(path), photo.GetString())).AbsoluteUri);
+                Insert(Provider.ContactsContract.Contacts.ContentUri, contact);
+
+                foreach (var (kind, uri) in new[] { ("phones", Provider.ContactsContract.CommonDataKinds.Phone.ContentUri), ("emails", Provider.ContactsContract.CommonDataKinds.Email.ContentUri) })
+                    foreach (var value in entry.GetProperty(kind).EnumerateArray())
+                    {
+                        var row = new ContentValues();
+                        row.Put("contact_id", contactId);
+                        row.Put("data1", value.GetString());
+                        Insert(uri, row);
+                    }
+            }
         }
 
         public Net.Uri Insert(Net.Uri uri, ContentValues values)

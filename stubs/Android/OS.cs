@@ -60,9 +60,9 @@ namespace Android.OS
         public static class VERSION
         {
             /// <summary>
-            /// The API level of this device.
+            /// The API level of this device; the host may set it to stand for an older phone.
             /// </summary>
-            public static BuildVersionCodes SdkInt => BuildVersionCodes.Tiramisu;
+            public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.Tiramisu;
         }
     }
 }

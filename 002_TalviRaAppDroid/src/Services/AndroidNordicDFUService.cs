@@ -44,6 +44,7 @@ namespace TalviRa.App.Droid.Services
                     .SetZip(filename);
 
                 var listener = new ProgressListener(Logger);
+                DfuServiceListenerHelper.RegisterProgressListener(CrossCurrentActivity.Current.AppContext, listener);
 
                 // Creates the notification channel the DFU service needs before the service is
                 // started.
@@ -54,6 +55,7 @@ namespace TalviRa.App.Droid.Services
                 return Disposable.Create(() =>
                 {
                     starter.Dispose();
+                    DfuServiceListenerHelper.UnregisterProgressListener(CrossCurrentActivity.Current.AppContext, listener);
                     listener.Dispose();
                     controller.Dispose();
                 });

@@ -152,6 +152,7 @@ namespace Laerdal.Xamarin.Dfu.Android
         const int ErrorTypeOther = 0;
         const int NotificationId = 1000;
         const int ObjectSize = 4096;
+        const string ExtraDeviceAddress = "deviceAddress";
 
         /// <summary>
         /// The activity that the service's notification opens.
@@ -161,7 +162,7 @@ namespace Laerdal.Xamarin.Dfu.Android
         internal void Run(DfuServiceInitiator settings)
         {
             var address = settings.DeviceAddress;
-            Notify($"Connecting to {settings.DeviceName ?? address}");
+            Notify(address, $"Connecting to {settings.DeviceName ?? address}");
 
             if (!BluetoothAdapter.InRange().Any(d => d.Address == address))
             {
@@ -195,7 +196,7 @@ namespace Laerdal.Xamarin.Dfu.Android
             }
 
             DfuServiceListenerHelper.Report(l => l.OnDfuProcessStarted(address));
-            Notify("Uploading firmware");
+            Notify(address, "Uploading firmware");
 
             var started = DateTime.UtcNow;
             var lastReport = started;
@@ -221,7 +222,7 @@ namespace Laerdal.Xamarin.Dfu.Android
             }
 
             DfuServiceListenerHelper.Report(l => l.OnDfuCompleted(address));
-            Notify("Firmware update completed");
+            Notify(address, "Firmware update completed");
         }
 
         static byte[] Read(ZipArchiveEntry entry)
@@ -235,12 +236,16 @@ namespace Laerdal.Xamarin.Dfu.Android
         void Fail(string address, int error, string message)
         {
             DfuServiceListenerHelper.Report(l => l.OnError(address, error, ErrorTypeOther, message));
-            Notify("Firmware update failed: " + message);
+            Notify(address, "Firmware update failed: " + message);
         }
 
-        void Notify(string text)
+        /// <summary>
+        /// The notification's intent names the device in its extras.
+        /// </summary>
+        void Notify(string address, string text)
         {
             using var intent = new Intent(this, NotificationTarget);
+            intent.PutExtra(ExtraDeviceAddress, address);
             var pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.UpdateCurrent);
             using var builder = new NotificationCompat.Builder(this, DfuServiceInitiator.NotificationChannelId)
                 .SetContentIntent(pendingIntent)
