@@ -69,8 +69,8 @@ namespace TalviRa.Locks
         private const byte SetupAllowed = 1;
         private readonly object _gate = new object();
         private readonly byte _deviceType;
+        private readonly List<ISimulatedLink> _links = new List<ISimulatedLink>();
         private Task _work = Task.CompletedTask;
-        private ISimulatedLink _link;
 
         /// <summary>
         /// Access points the lock can see: name, signal and the password that joins it.
@@ -117,13 +117,26 @@ namespace TalviRa.Locks
             }
         }
 
+        /// <summary>
+        /// The app may hold more than one connection to the lock (as Android allows); each gets what
+        /// the lock sends. A link that has ended drops it, so only the last few links are kept.
+        /// </summary>
         public void OnConnected(ISimulatedLink link)
         {
-            _link = link;
+            lock (_links)
+            {
+                _links.Add(link);
+                if (_links.Count > 4)
+                {
+                    _links.RemoveAt(0);
+                }
+            }
             Connected();
         }
 
-        public void OnDisconnected() => _link = null;
+        public void OnDisconnected()
+        {
+        }
 
         public void OnWrite(Guid service, Guid characteristic, byte[] value) => Later(() => Received(service, characteristic, value));
 
@@ -133,12 +146,32 @@ namespace TalviRa.Locks
 
         protected abstract void Received(Guid service, Guid characteristic, byte[] value);
 
-        protected void Notify(Guid service, Guid characteristic, byte[] value) => _link?.Notify(service, characteristic, value);
+        protected void Notify(Guid service, Guid characteristic, byte[] value)
+        {
+            foreach (var link in Links())
+            {
+                link.Notify(service, characteristic, value);
+            }
+        }
 
         /// <summary>
         /// Reboot, factory reset and DFU mode: the lock drops the connection shortly after answering.
         /// </summary>
-        protected void DropConnection() => Later(() => _link?.Disconnect(), 100);
+        protected void DropConnection() => Later(() =>
+        {
+            foreach (var link in Links())
+            {
+                link.Disconnect();
+            }
+        }, 100);
+
+        private ISimulatedLink[] Links()
+        {
+            lock (_links)
+            {
+                return _links.ToArray();
+            }
+        }
 
         /// <summary>
         /// Runs the work after the earlier work, after a short radio delay.
