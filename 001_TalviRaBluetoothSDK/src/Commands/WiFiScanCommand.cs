@@ -27,6 +27,8 @@ namespace TalviRa.BluetoothSDK.Commands
                 if (eventReport.Status == EventStatus.Scanning)
                 {
                     Complete();
+                    // Complete stops listening, but the networks found arrive after the report.
+                    Device.OnDataReceived += (sender, args) => { if (args.Parsed is WiFiScanResponseMessage found) HandleMessage(found); };
                 }
                 else
                 {
