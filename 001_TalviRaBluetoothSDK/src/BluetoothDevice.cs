@@ -127,6 +127,11 @@ namespace TalviRa.BluetoothSDK
                             .Subscribe(
                                 _ => _logger.TrackEvent(AnalyticsEvent.ConnectionFailed, AnalyticsKey.ManufacturerId, ManufacturerID));
                         _connectObserver = value.WhenConnected().Subscribe(OnPeripheralConnected);
+                        // A connect still pending when the link dropped may have completed meanwhile.
+                        if (value.IsConnected())
+                        {
+                            OnPeripheralConnected(value);
+                        }
                     }
                 }
             }

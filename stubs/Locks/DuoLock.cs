@@ -30,6 +30,7 @@ namespace TalviRa.Locks
         private ulong _challenge = MessageSerializer.RandomUlong();
         private WiFiState _wifi = WiFiState.Off;
         private string _ssid;
+        private MoveProfile _moveProfile = new MoveProfile();
         // The envelope key id of the request being answered; null when it came unencrypted.
         private uint? _replyKeyId;
 
@@ -231,6 +232,9 @@ namespace TalviRa.Locks
                 case ReadRequest read when read.Type == MessageType.ReadLockState:
                     Send(new ReadLockState { State = State });
                     break;
+                case ReadRequest read when read.Type == MessageType.MoveProfile:
+                    Send(_moveProfile);
+                    break;
                 case SetupCode code:
                     var right = SetupMode && code.Code.ToByteArray().SequenceEqual(CorrectSetupCode);
                     SetupMode &= !right;
@@ -246,9 +250,12 @@ namespace TalviRa.Locks
                 case WiFiOtaUpdate update:
                     Send(_wifi == WiFiState.Connected && !string.IsNullOrEmpty(update.Url) ? Status.Success : Status.Error);
                     break;
+                case MoveProfile profile:
+                    _moveProfile = profile;
+                    Send(Status.Success);
+                    break;
                 case WiFiSetMode _:
                 case LockMotorSettings _:
-                case MoveProfile _:
                 case TestRequest _:
                 case Identify _:
                     Send(Status.Success);

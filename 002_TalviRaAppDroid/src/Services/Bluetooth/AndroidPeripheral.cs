@@ -32,6 +32,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
         const int DisconnectDelayMs = 1250;
         const int MaxConnectRetryCount = 3;
         int _connectRetryCount;
+        bool _connectPending;
 
         ReplaySubject<IGattService> _servicesSubject;
 
@@ -74,10 +75,11 @@ namespace TalviRa.App.Droid.Services.Bluetooth
 
         public void Connect(ConnectionConfig config = null)
         {
-            // A second call while connecting or connected is ignored, so repeated calls never open
-            // a second GATT.
-            if (Status == ConnectionState.Connected || Status == ConnectionState.Connecting)
+            // A second call while connecting, connected or waiting to connect is ignored, so
+            // repeated calls never open a second GATT.
+            if (Status == ConnectionState.Connected || Status == ConnectionState.Connecting || _connectPending)
                 return;
+            _connectPending = true;
 
             // Waits until the link is fully down, then pauses 50 ms so a new ConnectGatt does not
             // start while the previous GATT is still closing.
@@ -86,6 +88,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
                 .Delay(TimeSpan.FromMilliseconds(50))
                 .Subscribe(_ =>
                 {
+                    _connectPending = false;
                     this._connectionSubject.OnNext(ConnectionState.Connecting);
                     this.Gatt = this.Native.ConnectGatt(
                         Application.Context,
