@@ -114,6 +114,8 @@ namespace TalviRa.Tests.Uno
             };
             foreach (var (status, spoil, command) in cases)
             {
+                // A late reply to the previous command would set the session anew after the spoil.
+                await Task.Delay(500);
                 spoil();
                 var errors = new List<CommandResponseStatus>();
                 command.OnCommandError += (sender, args) => errors.Add(args.Status);
