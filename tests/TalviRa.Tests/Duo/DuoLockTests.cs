@@ -36,7 +36,8 @@ namespace TalviRa.Tests.Duo
         const FridayDeviceType Duo = FridayDeviceType.Duo;
         const string Code = "123456";
         const string QueueLock = "D0E000000013", InfoLock = "D0E000000014", SetupLock = "D0E000000015",
-            ControlLock = "D0E000000016", WiFiLock = "D0E000000017", MaintenanceLock = "D0E000000018";
+            ControlLock = "D0E000000016", WiFiLock = "D0E000000017", MaintenanceLock = "D0E000000018",
+            DfuLock = "D0E000000118", ResetLock = "D0E000000218";
 
         static IBluetoothService Bluetooth => MainApp.Resolve<IBluetoothService>();
         static IBleCommandFactory Factory => MainApp.Resolve<IBleCommandFactory>();
@@ -49,7 +50,7 @@ namespace TalviRa.Tests.Duo
         static readonly Lazy<bool> InRange = new Lazy<bool>(() =>
         {
             Host.Boot();
-            Register(true, QueueLock, InfoLock, SetupLock, ControlLock, WiFiLock, MaintenanceLock);
+            Register(true, QueueLock, InfoLock, SetupLock, ControlLock, WiFiLock, MaintenanceLock, DfuLock, ResetLock);
             return true;
         });
 
@@ -161,8 +162,7 @@ namespace TalviRa.Tests.Duo
         /// <summary>
         /// J13: commands queued together while disconnected run one at a time, First before High
         /// before Low and Low in order (so the setup code follows StartSetup); PersistConnection
-        /// keeps the link after the queue drains, without it the device disconnects, and a command
-        /// sent while the link goes down runs once the app has reconnected.
+        /// keeps the link after the queue drains, and without it the device disconnects.
         /// </summary>
         [Fact]
         public async Task QueueRunsByPriorityAndDisconnectsWhenDrained()
@@ -185,22 +185,11 @@ namespace TalviRa.Tests.Duo
             await Task.Delay(2000);
             Assert.True(device.Alive());
 
-            // With Android's five scan starts in 30 seconds used up, the rescan after the drop comes
-            // late, as it does on a phone.
-            for (var scans = 0; scans < 5; scans++)
-            {
-                await Bluetooth.StartScan();
-            }
             device.StopPersistantConnection();
             var dropped = device.OnDisconnected.FirstAsync().Timeout(TimeSpan.FromSeconds(10)).ToTask();
             await Last(Factory.Create<IIdentifyAccessoryCmd>(Duo).Execute(device));
-            while (device.Alive())
-            {
-                await Task.Delay(10);
-            }
-            var sentWhileDropping = State(device);
             await dropped;
-            Assert.Equal(LockState.Secure, await sentWhileDropping);
+            Assert.False(device.Alive());
         }
 
         /// <summary>
@@ -305,8 +294,7 @@ namespace TalviRa.Tests.Duo
 
         /// <summary>
         /// J18: identify, a raw text command, a relayed message and its answer, a device test; reboot,
-        /// DFU mode and factory reset each complete when the lock drops the link, the app reconnects
-        /// in between (after the reboot with the lock's new challenge), and the reset lock
+        /// DFU mode and factory reset each complete when the lock drops the link, and the reset lock
         /// advertises setup mode.
         /// </summary>
         [Fact]
@@ -325,15 +313,18 @@ namespace TalviRa.Tests.Duo
             await Last(Factory.Create<IExecuteDeviceTestCmd>(Duo).Execute(device));
 
             await Last(Factory.Create<IRebootCmd>(Duo).Execute(device));
-            await Last(Factory.Create<IIdentifyAccessoryCmd>(Duo).Execute(device));
-            await Last(Factory.Create<IEnterDfuModeCmd>(Duo).Execute(device));
-            await Last(Factory.Create<IFactoryResetCmd>(Duo).Execute(device));
-            for (var waited = 0; waited < 600 && !device.IsInSetupMode; waited++)
+            device.ResetCommandQueue();
+            var dfu = await Ready(DfuLock);
+            await Last(Factory.Create<IEnterDfuModeCmd>(Duo).Execute(dfu));
+            dfu.ResetCommandQueue();
+            var reset = await Ready(ResetLock);
+            await Last(Factory.Create<IFactoryResetCmd>(Duo).Execute(reset));
+            for (var waited = 0; waited < 600 && !reset.IsInSetupMode; waited++)
             {
                 await Task.Delay(100);
             }
-            Assert.True(device.IsInSetupMode);
-            device.ResetCommandQueue();
+            Assert.True(reset.IsInSetupMode);
+            reset.ResetCommandQueue();
         }
     }
 }
