@@ -101,8 +101,23 @@ namespace TalviRa.Locks
         /// Sealed for the app when the request was, else plain.
         /// </summary>
         private void Send(Message message) => Send(_replyKey is KeyID key
-            ? new Envelope(key, message).ToEncryptedBytes(_encryptor, Keys.PrivateKey, AppPublicKey)
+            ? Sealed(key, message)
             : new Envelope(KeyID.Public, message).ToBytes());
+
+        /// <summary>
+        /// The app reads every envelope as plain first, so a seal whose first bytes name a message
+        /// type would be misread; such a seal is drawn again with a new nonce.
+        /// </summary>
+        private byte[] Sealed(KeyID key, Message message)
+        {
+            byte[] envelope;
+            do
+            {
+                envelope = new Envelope(key, message).ToEncryptedBytes(_encryptor, Keys.PrivateKey, AppPublicKey);
+            }
+            while (Enum.IsDefined(typeof(MessageType), BitConverter.ToUInt16(envelope, 4)));
+            return envelope;
+        }
 
         private IProtocol Header(IProtocol request) => request is ProtocolV2
             ? new ProtocolV2(_lastSequence, _challenge ?? new byte[ProtocolV2.ChallengeLength])

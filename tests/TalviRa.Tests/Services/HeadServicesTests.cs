@@ -43,7 +43,10 @@ namespace TalviRa.Tests.Services
     {
         static NotificationManager Shade => (NotificationManager)Android.App.Application.Context.GetSystemService(Context.NotificationService);
 
-        static string AppLog => Path.Combine(Configuration.LogsDirectory, "app.log");
+        /// <summary>
+        /// The log file being written: app.log rolls over to app_001.log and on at 5 MB.
+        /// </summary>
+        static string AppLog => Directory.GetFiles(Configuration.LogsDirectory, "app*.log").OrderBy(File.GetLastWriteTimeUtc).Last();
 
         static string ReadLog(long from)
         {
