@@ -634,9 +634,9 @@ namespace Android.Bluetooth.LE
             var scan = new CancellationTokenSource();
             lock (_scans)
             {
+                // A second start for a callback that is scanning keeps the running scan.
                 if (_scans.ContainsKey(callback))
                 {
-                    Task.Run(() => callback.OnScanFailed(ScanFailure.AlreadyStarted));
                     return;
                 }
                 _scans[callback] = scan;
