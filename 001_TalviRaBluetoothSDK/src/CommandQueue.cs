@@ -25,25 +25,33 @@ namespace TalviRa.BluetoothSDK
         
         public IBluetoothCommand Peek()
         {
-            if(!HasCommands) 
-            { 
-                return null; 
-            }
+            lock (_insertLock)
+            {
+                if(!HasCommands) 
+                { 
+                    return null; 
+                }
             
-            // The last element has the highest priority and, among equals, was inserted earliest.
-            return _commands[_commands.Count - 1];
+                // The last element has the highest priority and, among equals, was inserted earliest.
+                return _commands[_commands.Count - 1];
+            }
         }
 
-        public void Clear() => _commands.Clear();
-        public void Remove(IBluetoothCommand command) => _commands.Remove(command);
+        // Every read and change of the list takes the insert lock, because commands are queued,
+        // removed and listed from different threads.
+        public void Clear() { lock (_insertLock) _commands.Clear(); }
+        public void Remove(IBluetoothCommand command) { lock (_insertLock) _commands.Remove(command); }
         /// <summary>
         /// Drops the command Peek would return.
         /// </summary>
         public void Complete()
         {
-            if (_commands.Count > 0)
+            lock (_insertLock)
             {
-                _commands.RemoveAt(_commands.Count - 1);
+                if (_commands.Count > 0)
+                {
+                    _commands.RemoveAt(_commands.Count - 1);
+                }
             }
         }
 
@@ -80,12 +88,18 @@ namespace TalviRa.BluetoothSDK
         /// <summary>
         /// Reversed to list commands in run order, next first.
         /// </summary>
-        public override string ToString() => "[" + string.Join(", ", _commands.Select(c => c.GetType().Name).Reverse()) + "]";
+        public override string ToString() => "[" + string.Join(", ", this.Select(c => c.GetType().Name).Reverse()) + "]";
 
         /// <summary>
-        /// Enumerates in storage order, lowest priority first.
+        /// Enumerates a copy in storage order, lowest priority first.
         /// </summary>
-        public IEnumerator<IBluetoothCommand> GetEnumerator() => _commands.GetEnumerator();
+        public IEnumerator<IBluetoothCommand> GetEnumerator()
+        {
+            lock (_insertLock)
+            {
+                return _commands.ToList().GetEnumerator();
+            }
+        }
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }
