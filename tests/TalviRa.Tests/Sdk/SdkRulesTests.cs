@@ -46,6 +46,23 @@ namespace TalviRa.Tests.Sdk
             Assert.Equal(CommandPriority.High, first.Priority);
         }
 
+        /// <summary>
+        /// The app queues a command while the executor removes the one that finished, on other threads.
+        /// </summary>
+        [Fact]
+        public void QueueKeepsEveryChangeMadeFromSeveralThreads()
+        {
+            var queue = new CommandQueue(null);
+            var commands = Enumerable.Range(0, 50000).Select(_ => new RequestChallengeCommand()).ToArray();
+            System.Threading.Tasks.Parallel.ForEach(commands, command =>
+            {
+                queue.Insert(command);
+                Assert.NotEqual("[]", queue.ToString());
+                queue.Remove(command);
+            });
+            Assert.False(queue.HasCommands);
+        }
+
         [Fact]
         public void MessageIsReassembledFromChunksAndARepeatedChunkDropped()
         {
