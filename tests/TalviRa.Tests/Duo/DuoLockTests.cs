@@ -72,11 +72,27 @@ namespace TalviRa.Tests.Duo
         static async Task<IBluetoothDevice> Known(string id)
         {
             IBluetoothDevice device;
-            for (var waited = 0; (device = Bluetooth.KnownDevices.ToArray().FirstOrDefault(d => d.ManufacturerID == id)) == null; waited++)
+            for (var waited = 0; (device = Seen(Bluetooth, id)) == null; waited++)
             {
                 await Task.Delay(waited < 600 ? 100 : throw new TimeoutException(id + " not found"));
             }
             return device;
+        }
+
+        /// <summary>
+        /// The known device with that id, if any. The app's scan adds to the set on its own thread,
+        /// so a copy taken meanwhile can fail or hold gaps; that counts as not seen yet.
+        /// </summary>
+        internal static IBluetoothDevice Seen(IBluetoothService bluetooth, string id)
+        {
+            try
+            {
+                return bluetooth.KnownDevices.ToArray().FirstOrDefault(d => d?.ManufacturerID == id);
+            }
+            catch (ArgumentException)
+            {
+                return null;
+            }
         }
 
         /// <summary>

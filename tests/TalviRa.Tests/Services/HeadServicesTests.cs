@@ -25,6 +25,7 @@ using TalviRa.App.Models;
 using TalviRa.App.Views.Partials;
 using TalviRa.BluetoothSDK;
 using TalviRa.Tests.App;
+using TalviRa.Tests.Duo;
 using Location = Xamarin.Essentials.Location;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -228,8 +229,8 @@ namespace TalviRa.Tests.Services
             const string unoLock = "0A0B1C2D3E4F", address = "0A:0B:1C:2D:3E:4F";
             var mainActivity = Host.Boot();
             var bluetooth = MainApp.Resolve<IBluetoothService>();
-            await Until(() => bluetooth.KnownDevices.ToList().Any(d => d.ManufacturerID == unoLock));
-            var peripheral = bluetooth.KnownDevices.ToList().First(d => d.ManufacturerID == unoLock).Peripheral;
+            await Until(() => DuoLockTests.Seen(bluetooth, unoLock) != null);
+            var peripheral = DuoLockTests.Seen(bluetooth, unoLock).Peripheral;
             var firmware = Path.Combine(Configuration.AppDataDirectory, "firmware.zip");
             using (var zip = new ZipArchive(File.Create(firmware), ZipArchiveMode.Create))
             using (var bin = zip.CreateEntry("app.bin").Open())
