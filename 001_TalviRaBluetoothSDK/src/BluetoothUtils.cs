@@ -32,6 +32,10 @@ namespace TalviRa.BluetoothSDK
                     .Subscribe(msg => onMessage(msg, obs), obs.OnError))
                 .Replay();
             observable.Connect();
+            if (command is Commands.BluetoothCommand<T> results)
+            {
+                results.Results = observable;
+            }
 
             device.EnqueueCommand(command, priority);
 

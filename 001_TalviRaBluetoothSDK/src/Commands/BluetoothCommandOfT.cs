@@ -11,11 +11,17 @@ namespace TalviRa.BluetoothSDK.Commands
     {
         protected abstract IObservable<T> Run(IBluetoothDevice device);
 
+        /// <summary>
+        /// The results EnqueueAndSubscribeForMessages built, set before the command is queued, so
+        /// Run has them even while the caller is still storing its own copy.
+        /// </summary>
+        internal IObservable<T> Results { get; set; }
+
         protected override Task Run()
         {
             try
             {
-                Run(Device)?.Subscribe(_ => { }, Fail, Complete);
+                (Run(Device) ?? Results)?.Subscribe(_ => { }, Fail, Complete);
             }
             catch (Exception ex)
             {
