@@ -41,19 +41,23 @@ namespace TalviRa.App.Droid.Services.Bluetooth
 
 
         /// <summary>
-        /// The write is issued as soon as this method is called, not on subscribe, so a late
-        /// subscriber can miss the matching callback. The result sequence never completes on its
-        /// own; callers take what they need.
+        /// The write is issued on subscribe, after the callback is listened for, so a fast
+        /// callback is not missed. The result sequence never completes on its own; callers take
+        /// what they need.
         /// </summary>
         public IObservable<DescriptorGattResult> Write(byte[] data)
         {
-            Peripheral.WriteDescriptor(_native, data);
-
-            return Peripheral
-                .Callbacks
-                .WroteDescriptor
-                .Where(x => x.descriptor?.Uuid == _native.Uuid)
-                .Select(x => new DescriptorGattResult(this, _native.GetValue()));
+            return Observable.Create<DescriptorGattResult>(obs =>
+            {
+                var subscription = Peripheral
+                    .Callbacks
+                    .WroteDescriptor
+                    .Where(x => x.descriptor?.Uuid == _native.Uuid)
+                    .Select(x => new DescriptorGattResult(this, _native.GetValue()))
+                    .Subscribe(obs);
+                Peripheral.WriteDescriptor(_native, data);
+                return subscription;
+            });
         }
     }
 }
