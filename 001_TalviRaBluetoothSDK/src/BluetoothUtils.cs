@@ -20,9 +20,10 @@ namespace TalviRa.BluetoothSDK
         }
 
         /// <summary>
-        /// Listens to the device's messages before the command is queued, so no reply to the
-        /// command's Run is missed; a device between peripherals (after a disconnect) is listened
-        /// to once it has one again. The handler turns messages into the command's results.
+        /// Listens to the device's messages from when the command runs, before its Run sends, so
+        /// it hears no reply to the commands before it and misses none of its own; a device between
+        /// peripherals (after a disconnect) is listened to once it has one again. The handler turns
+        /// messages into the command's results.
         /// </summary>
         public static IObservable<T> EnqueueAndSubscribeForMessages<T>(this IBluetoothCommand command, IBluetoothDevice device, Action<Google.Protobuf.IMessage, IObserver<T>> onMessage, CommandPriority priority = CommandPriority.Low)
         {
@@ -31,7 +32,6 @@ namespace TalviRa.BluetoothSDK
                     .SelectMany(_ => device.ReceiveMessages(command))
                     .Subscribe(msg => onMessage(msg, obs), obs.OnError))
                 .Replay();
-            observable.Connect();
             if (command is Commands.BluetoothCommand<T> results)
             {
                 results.Results = observable;

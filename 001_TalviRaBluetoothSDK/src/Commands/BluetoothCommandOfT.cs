@@ -1,4 +1,5 @@
 using System;
+using System.Reactive.Subjects;
 using System.Threading.Tasks;
 
 namespace TalviRa.BluetoothSDK.Commands
@@ -13,14 +14,16 @@ namespace TalviRa.BluetoothSDK.Commands
 
         /// <summary>
         /// The results EnqueueAndSubscribeForMessages built, set before the command is queued, so
-        /// Run has them even while the caller is still storing its own copy.
+        /// Run has them even while the caller is still storing its own copy. They start listening
+        /// when the command runs.
         /// </summary>
-        internal IObservable<T> Results { get; set; }
+        internal IConnectableObservable<T> Results { get; set; }
 
         protected override Task Run()
         {
             try
             {
+                Results?.Connect();
                 (Run(Device) ?? Results)?.Subscribe(_ => { }, Fail, Complete);
             }
             catch (Exception ex)

@@ -10,6 +10,11 @@ namespace TalviRa.BluetoothSDK.Commands
     {
         public event System.EventHandler<WiFiEventArgs> WiFiDiscovered;
 
+        /// <summary>
+        /// Set by this scan's Scanning report; networks heard before it are an earlier scan's.
+        /// </summary>
+        private bool _scanning;
+
         protected override async Task Run()
         {
             var message = new WiFiScanMessage(Session.ToProtocolV2());
@@ -26,16 +31,24 @@ namespace TalviRa.BluetoothSDK.Commands
                 // Any status other than Scanning is treated as a failed scan start.
                 if (eventReport.Status == EventStatus.Scanning)
                 {
+                    _scanning = true;
                     Complete();
-                    // Complete stops listening, but the networks found arrive after the report.
-                    Device.OnDataReceived += (sender, args) => { if (args.Parsed is WiFiScanResponseMessage found) HandleMessage(found); };
+                    // Complete stops listening, but the networks found arrive after the report; they
+                    // are this scan's until the next scan reports Scanning.
+                    System.EventHandler<EnvelopeReceivedEventArgs> networks = null;
+                    networks = (sender, args) =>
+                    {
+                        if (args.Parsed is WiFiScanResponseMessage found) HandleMessage(found);
+                        else if (args.Parsed is EventReportMessage next && next.Status == EventStatus.Scanning) Device.OnDataReceived -= networks;
+                    };
+                    Device.OnDataReceived += networks;
                 }
                 else
                 {
                     Fail("Failed to start WiFi scan");
                 }
             }
-            else if (message is WiFiScanResponseMessage wiFiScanResponseMessage)
+            else if (_scanning && message is WiFiScanResponseMessage wiFiScanResponseMessage)
             {
                 WiFiDiscovered?.Invoke(this, new WiFiEventArgs(wiFiScanResponseMessage.SSID, wiFiScanResponseMessage.RSSI));
                 Logger.Verbose("Found WiFi: " + wiFiScanResponseMessage.SSID);

@@ -133,6 +133,7 @@ namespace TalviRa.App.Droid.Services
             private readonly ILogger _logger;
             private readonly AndroidBluetoothService _service;
             private readonly ConcurrentDictionary<string, AndroidPeripheral> _peripherals = new ConcurrentDictionary<string, AndroidPeripheral>();
+            private Task _handled = Task.CompletedTask;
 
             public BluetoothScanCallback(ILogger logger, AndroidBluetoothService service)
             {
@@ -141,14 +142,15 @@ namespace TalviRa.App.Droid.Services
             }
 
             /// <summary>
-            /// Results are handled off the binder thread. Devices that have no address or no
-            /// manufacturer data are ignored.
+            /// Results are handled off the binder thread, each after the one before, so ScanSubject's
+            /// observers get them one at a time. Devices that have no address or no manufacturer
+            /// data are ignored.
             /// </summary>
             public override void OnScanResult(ScanCallbackType callbackType, Android.Bluetooth.LE.ScanResult result)
             {
                 base.OnScanResult(callbackType, result);
 
-                Task.Run(() =>
+                lock (_peripherals) _handled = _handled.ContinueWith(_ =>
                 {
                     if (result?.Device?.Address == null)
                     {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 using Prism;
 using Shiny;
@@ -86,6 +87,44 @@ namespace TalviRa.Tests.App
 
             service.Scan();
             Assert.False(service.IsScanning);
+        }
+
+        /// <summary>
+        /// The scan hands its results on one at a time: none arrives while the one before is
+        /// still being handled.
+        /// </summary>
+        [Fact]
+        public void ScanHandsResultsOnOneAtATime()
+        {
+            Host.Boot();
+            var service = new AndroidBluetoothService();
+            var handling = 0;
+            var results = 0;
+            var overlapped = false;
+            var next = new ManualResetEventSlim();
+
+            using (service.Scan().Subscribe(result =>
+            {
+                if (Interlocked.Increment(ref handling) > 1)
+                {
+                    overlapped = true;
+                }
+                // The first result waits a while for a second to arrive meanwhile.
+                if (Interlocked.Increment(ref results) == 1)
+                {
+                    next.Wait(TimeSpan.FromSeconds(1));
+                }
+                else
+                {
+                    next.Set();
+                }
+                Interlocked.Decrement(ref handling);
+            }))
+            {
+                Assert.True(next.Wait(TimeSpan.FromSeconds(10)));
+            }
+            service.StopScan();
+            Assert.False(overlapped);
         }
     }
 }

@@ -35,7 +35,7 @@ namespace TalviRa.Tests.Duo
     {
         const FridayDeviceType Duo = FridayDeviceType.Duo;
         const string Code = "123456";
-        const string QueueLock = "D0E000000013", InfoLock = "D0E000000014", SetupLock = "D0E000000015",
+        const string QueueLock = "D0E000000013", ReplyLock = "D0E000000113", InfoLock = "D0E000000014", SetupLock = "D0E000000015",
             ControlLock = "D0E000000016", WiFiLock = "D0E000000017", MaintenanceLock = "D0E000000018",
             DfuLock = "D0E000000118", ResetLock = "D0E000000218";
 
@@ -50,7 +50,7 @@ namespace TalviRa.Tests.Duo
         static readonly Lazy<bool> InRange = new Lazy<bool>(() =>
         {
             Host.Boot();
-            Register(true, QueueLock, InfoLock, SetupLock, ControlLock, WiFiLock, MaintenanceLock, DfuLock, ResetLock);
+            Register(true, QueueLock, ReplyLock, InfoLock, SetupLock, ControlLock, WiFiLock, MaintenanceLock, DfuLock, ResetLock);
             return true;
         });
 
@@ -206,6 +206,25 @@ namespace TalviRa.Tests.Duo
             await Last(Factory.Create<IIdentifyAccessoryCmd>(Duo).Execute(device));
             await dropped;
             Assert.False(device.Alive());
+        }
+
+        /// <summary>
+        /// A queued command hears only the replies of its own run: device info queued First while
+        /// Identify runs is not answered by Identify's reply, and every queued command completes.
+        /// </summary>
+        [Fact]
+        public async Task QueuedCommandHearsOnlyItsOwnReplies()
+        {
+            var device = await Ready(ReplyLock);
+
+            var identify = Last(Factory.Create<IIdentifyAccessoryCmd>(Duo).Execute(device));
+            var state = Last(Factory.Create<IReadLockStateCmd>(Duo).Execute(device));
+            var info = await Last(Factory.Create<IReadDeviceInfoCmd>(Duo).Execute(device));
+
+            Assert.Equal(32, info.PublicKey.Length);
+            await identify;
+            Assert.Equal(LockState.Secure, await state);
+            device.ResetCommandQueue();
         }
 
         /// <summary>

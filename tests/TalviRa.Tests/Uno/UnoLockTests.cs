@@ -169,7 +169,8 @@ namespace TalviRa.Tests.Uno
         }
 
         /// <summary>
-        /// J22: a Wi-Fi scan reports each network the lock sees, the status is read, and a firmware
+        /// J22: a Wi-Fi scan reports each network the lock sees (a second scan's networks reach only
+        /// the second), the status is read, and a firmware
         /// update is started and resumed.
         /// </summary>
         [Fact]
@@ -180,6 +181,10 @@ namespace TalviRa.Tests.Uno
             var networks = new ConcurrentQueue<string>();
             scan.WiFiDiscovered += (sender, args) => networks.Enqueue($"{args.SSID} {args.RSSI}");
             Assert.True(await Run(device, scan));
+            var again = new WiFiScanCommand();
+            var networksAgain = new ConcurrentQueue<string>();
+            again.WiFiDiscovered += (sender, args) => networksAgain.Enqueue($"{args.SSID} {args.RSSI}");
+            Assert.True(await Run(device, again));
 
             var status = new WiFiRequestStatusCommand();
             WiFiStatusResponseMessage response = null;
@@ -187,6 +192,7 @@ namespace TalviRa.Tests.Uno
             Assert.True(await Run(device, status));
             Assert.Equal((byte)3, response.Status);
             Assert.Equal(new[] { "TalviRa-Home -48", "Neighbour -77" }, networks);
+            Assert.Equal(networks, networksAgain);
 
             Assert.True(await Run(device, new StartFirmwareUpdateCommand((FirmwareType)1, 2, 0x1000, 4096, 0xBEEF)));
             Assert.True(await Run(device, new ResumeFirmwareUploadCommand((FirmwareType)1, 2, 0x1000, 4096, 0xBEEF, 2048)));
