@@ -1,24 +1,11 @@
 using System;
-using TalviRa.Messages.Messages.Debug;
 using TalviRa.Messages.Exceptions;
 using TalviRa.Messages.Enumerations;
 using TalviRa.Messages.Extensions;
-using TalviRa.Messages.Messages.Authenticated;
-using TalviRa.Messages.Messages.BLE2.Setup;
-using TalviRa.Messages.Messages.Settings;
-using TalviRa.Messages.Messages.Communication;
-using TalviRa.Messages.Messages.Ranged;
 using TalviRa.Messages.Protocols;
-using TalviRa.Messages.Messages.WiFi;
-using TalviRa.Messages.Messages.Miscellaneous;
-using TalviRa.Messages.Messages.Telemetry;
-using TalviRa.Messages.Messages.UnoTelemetry;
-using TalviRa.Messages.Messages.UnoTelemetry.Commands;
-using TalviRa.Messages.Messages.UnoTelemetry.Commands.Events;
 using Microsoft.Extensions.Logging;
 using TalviRa.Messages.Abstractions;
 using System.Security.Cryptography;
-using TalviRa.Messages.Messages.Setup;
 
 namespace TalviRa.Messages
 {

@@ -148,8 +148,7 @@ namespace Android.App
     public enum NotificationDefaults
     {
         Sound = 1,
-        Vibrate = 2,
-        Lights = 4
+        Vibrate = 2
     }
 
     [Flags]

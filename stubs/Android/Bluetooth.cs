@@ -527,8 +527,7 @@ namespace Android.Bluetooth.LE
     public enum ScanMode
     {
         LowPower = 0,
-        Balanced = 1,
-        LowLatency = 2
+        Balanced = 1
     }
 
     public enum ScanCallbackType
@@ -538,7 +537,6 @@ namespace Android.Bluetooth.LE
 
     public enum ScanFailure
     {
-        AlreadyStarted = 1
     }
 
     /// <summary>

@@ -17,7 +17,6 @@ namespace Xamarin.Essentials
         }
 
         public static DevicePlatform Android { get; } = new DevicePlatform("Android");
-        public static DevicePlatform Unknown { get; } = new DevicePlatform("Unknown");
 
         public bool Equals(DevicePlatform other) => _name == other._name;
         public override bool Equals(object obj) => obj is DevicePlatform other && Equals(other);

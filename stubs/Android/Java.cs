@@ -5,9 +5,7 @@ namespace Android.Runtime
 {
     public enum JniHandleOwnership
     {
-        DoNotTransfer = 0,
-        TransferLocalRef = 1,
-        TransferGlobalRef = 2
+        DoNotTransfer = 0
     }
 
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue | AttributeTargets.Property)]
@@ -27,15 +25,6 @@ namespace Java.Lang
         {
         }
 
-        public Object(IntPtr handle, Android.Runtime.JniHandleOwnership transfer)
-        {
-            Handle = handle;
-        }
-
-        public IntPtr Handle { get; }
-
-        public bool IsDisposed { get; private set; }
-
         public void Dispose()
         {
             Dispose(true);
@@ -44,7 +33,6 @@ namespace Java.Lang
 
         protected virtual void Dispose(bool disposing)
         {
-            IsDisposed = true;
         }
     }
 
@@ -98,8 +86,6 @@ namespace Java.Util
         {
             _value = value;
         }
-
-        public static UUID FromString(string name) => new UUID(Guid.Parse(name));
 
         internal static UUID FromGuid(Guid value) => new UUID(value);
 

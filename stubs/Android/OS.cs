@@ -20,12 +20,6 @@ namespace Android.OS
             PutAll(other);
         }
 
-        public ICollection<string> KeySet()
-        {
-            lock (_values)
-                return _values.Keys.ToList();
-        }
-
         public void PutString(string key, string value)
         {
             lock (_values)
@@ -75,8 +69,6 @@ namespace Android.Util
     public class SparseArray : Java.Lang.Object
     {
         readonly SortedList<int, object> _values = new SortedList<int, object>();
-
-        public int Size() => _values.Count;
 
         public int KeyAt(int index) => _values.Keys[index];
 

@@ -65,8 +65,6 @@ namespace Android.Widget
         }
 
         public GravityFlags Gravity { get; set; } = GravityFlags.Left;
-
-        public string Text { get; set; }
     }
 
     public class EditText : TextView
@@ -95,47 +93,27 @@ namespace Android.Graphics
     {
         readonly int _argb;
 
-        public Color(int argb)
-        {
-            _argb = argb;
-        }
-
         public Color(byte r, byte g, byte b, byte a = 255)
         {
             _argb = a << 24 | r << 16 | g << 8 | b;
         }
 
-        public byte A => (byte)(_argb >> 24);
-        public byte R => (byte)(_argb >> 16);
-        public byte G => (byte)(_argb >> 8);
-        public byte B => (byte)_argb;
-
-        public int ToArgb() => _argb;
-
         public bool Equals(Color other) => _argb == other._argb;
         public override bool Equals(object obj) => obj is Color other && Equals(other);
         public override int GetHashCode() => _argb;
-        public static bool operator ==(Color left, Color right) => left.Equals(right);
-        public static bool operator !=(Color left, Color right) => !left.Equals(right);
 
         public override string ToString() => $"#{_argb:X8}";
     }
 
     public class Bitmap : Java.Lang.Object
     {
-        internal Bitmap(int resourceId)
+        internal Bitmap()
         {
-            ResourceId = resourceId;
         }
-
-        /// <summary>
-        /// The drawable resource it was decoded from.
-        /// </summary>
-        public int ResourceId { get; }
     }
 
     public static class BitmapFactory
     {
-        public static Bitmap DecodeResource(Resources resources, int id) => new Bitmap(id);
+        public static Bitmap DecodeResource(Resources resources, int id) => new Bitmap();
     }
 }

@@ -61,12 +61,6 @@ namespace TalviRa.Locks
             _incoming.Clear();
         }, 0);
 
-        /// <summary>
-        /// Sends a plain event report addressed to the server key; the app relays it through IMessageRelay.
-        /// </summary>
-        public void SendToServer(EventStatus status) => Later(() =>
-            Send(new Envelope(ServerKey, new EventReportMessage(new ProtocolV1(_lastSequence, DateTime.UtcNow), status)).ToBytes()));
-
         protected override void Received(Guid service, Guid characteristic, byte[] value)
         {
             // The HomeKit write needs no answer.

@@ -1,4 +1,4 @@
-// Stand-in for Shiny.BluetoothLE: the central's interfaces (shaped as the app implements them), its result types, and PeripheralExtensions.
+// Stand-in for Shiny.BluetoothLE: the central's interfaces (the members the app and SDK call through them), its result types, and PeripheralExtensions.
 using System;
 using System.Collections.Generic;
 using System.Reactive.Linq;
@@ -11,7 +11,6 @@ namespace Shiny.BluetoothLE
         bool IsScanning { get; }
         IObservable<IEnumerable<IPeripheral>> GetConnectedPeripherals(Guid? serviceUuid = null);
         IObservable<IPeripheral> GetKnownPeripheral(Guid peripheralUuid);
-        IObservable<AccessState> RequestAccess();
         IObservable<ScanResult> Scan(ScanConfig config = null);
         void StopScan();
         IObservable<AccessState> WhenStatusChanged();
@@ -24,55 +23,37 @@ namespace Shiny.BluetoothLE
         ConnectionState Status { get; }
         void CancelConnection();
         void Connect(ConnectionConfig config = null);
-        IObservable<IGattService> DiscoverServices();
         IObservable<IGattService> GetKnownService(Guid serviceUuid);
-        IObservable<int> ReadRssi();
         IObservable<BleException> WhenConnectionFailed();
-        IObservable<string> WhenNameUpdated();
         IObservable<ConnectionState> WhenStatusChanged();
     }
 
     public interface ICanRequestMtu
     {
-        IObservable<int> RequestMtu(int size);
     }
 
     public interface IGattService
     {
         Guid Uuid { get; }
-        IPeripheral Peripheral { get; }
-        IObservable<IGattCharacteristic> DiscoverCharacteristics();
         IObservable<IGattCharacteristic> GetKnownCharacteristics(params Guid[] characteristicIds);
     }
 
     public interface IGattCharacteristic
     {
-        IGattService Service { get; }
         Guid Uuid { get; }
-        bool IsNotifying { get; }
-        CharacteristicProperties Properties { get; }
-        IObservable<IGattDescriptor> DiscoverDescriptors();
         IObservable<CharacteristicGattResult> Notify(bool sendHookEvent = false, bool useIndicationIfAvailable = false);
-        IObservable<CharacteristicGattResult> Read();
         IObservable<CharacteristicGattResult> Write(byte[] value, bool withResponse = true);
     }
 
     public interface IGattDescriptor
     {
-        IGattCharacteristic Characteristic { get; }
         Guid Uuid { get; }
-        IObservable<DescriptorGattResult> Read();
         IObservable<DescriptorGattResult> Write(byte[] data);
     }
 
     public interface IAdvertisementData
     {
-        string LocalName { get; }
-        bool? IsConnectable { get; }
-        AdvertisementServiceData[] ServiceData { get; }
         ManufacturerData ManufacturerData { get; }
-        Guid[] ServiceUuids { get; }
-        int TxPower { get; }
     }
 
     public enum ConnectionState
@@ -89,14 +70,6 @@ namespace Shiny.BluetoothLE
     [Flags]
     public enum CharacteristicProperties
     {
-        Broadcast = 0x01,
-        Read = 0x02,
-        WriteWithoutResponse = 0x04,
-        Write = 0x08,
-        Notify = 0x10,
-        Indicate = 0x20,
-        AuthenticatedSignedWrites = 0x40,
-        ExtendedProperties = 0x80
     }
 
     public enum CharacteristicResultType

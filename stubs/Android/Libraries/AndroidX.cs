@@ -101,12 +101,9 @@ namespace AndroidX.Browser.CustomTabs
 
     public class CustomTabsIntent : Java.Lang.Object
     {
-        CustomTabsIntent(bool showTitle)
+        CustomTabsIntent()
         {
-            ShowTitle = showTitle;
         }
-
-        public bool ShowTitle { get; }
 
         /// <summary>
         /// The browser intent that LaunchUrl starts.
@@ -121,19 +118,13 @@ namespace AndroidX.Browser.CustomTabs
 
         public class Builder : Java.Lang.Object
         {
-            bool _showTitle;
-
             public Builder(CustomTabsSession session)
             {
             }
 
-            public Builder SetShowTitle(bool showTitle)
-            {
-                _showTitle = showTitle;
-                return this;
-            }
+            public Builder SetShowTitle(bool showTitle) => this;
 
-            public CustomTabsIntent Build() => new CustomTabsIntent(_showTitle);
+            public CustomTabsIntent Build() => new CustomTabsIntent();
         }
     }
 }

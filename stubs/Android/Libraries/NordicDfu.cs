@@ -1,7 +1,8 @@
 // Stand-in for Nordic's Android DFU library (bound as Laerdal.Xamarin.Dfu.Android): the initiator
-// starts the app's DfuBaseService, which connects to the device, sends the firmware parts (.bin) of
-// the zip in 4 KiB data objects, reports each step to the registered progress listeners, and posts
-// a notification that opens the service's NotificationTarget.
+// starts the app's DfuBaseService, which checks that the device is in range, reads the firmware parts
+// (.bin) of the zip and reports progress worked out from their sizes in 4 KiB data objects, without
+// sending anything to the device; each step reaches the registered progress listeners and a
+// notification that opens the service's NotificationTarget.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,7 +28,6 @@ namespace Laerdal.Xamarin.Dfu.Android
 
         internal string DeviceAddress { get; }
         internal string DeviceName { get; private set; }
-        internal bool KeepBond { get; private set; }
         internal long PrepareDataObjectDelay { get; private set; }
         internal string ZipPath { get; private set; }
 
@@ -37,11 +37,7 @@ namespace Laerdal.Xamarin.Dfu.Android
             return this;
         }
 
-        public DfuServiceInitiator SetKeepBond(bool keepBond)
-        {
-            KeepBond = keepBond;
-            return this;
-        }
+        public DfuServiceInitiator SetKeepBond(bool keepBond) => this;
 
         /// <summary>
         /// Milliseconds to wait before each data object is sent.
@@ -75,18 +71,16 @@ namespace Laerdal.Xamarin.Dfu.Android
         {
             var instance = (DfuBaseService)Activator.CreateInstance(service.Type, nonPublic: true);
             instance.OnCreate();
-            return new DfuServiceController(Task.Run(() => instance.Run(this)));
+            Task.Run(() => instance.Run(this));
+            return new DfuServiceController();
         }
     }
 
     public class DfuServiceController : Java.Lang.Object
     {
-        internal DfuServiceController(Task run)
+        internal DfuServiceController()
         {
-            Run = run;
         }
-
-        internal Task Run { get; }
     }
 
     public class DfuProgressListenerAdapter : Java.Lang.Object

@@ -122,13 +122,11 @@ namespace Xamarin.Forms.Platform.Android
 
     public class ElementChangedEventArgs<TElement> : EventArgs where TElement : Element
     {
-        public ElementChangedEventArgs(TElement oldElement, TElement newElement)
+        public ElementChangedEventArgs(TElement newElement)
         {
-            OldElement = oldElement;
             NewElement = newElement;
         }
 
-        public TElement OldElement { get; }
         public TElement NewElement { get; }
     }
 
@@ -154,9 +152,8 @@ namespace Xamarin.Forms.Platform.Android
 
         public void SetElement(VisualElement element)
         {
-            var oldElement = Element;
             Element = (TElement)element;
-            OnElementChanged(new ElementChangedEventArgs<TElement>(oldElement, Element));
+            OnElementChanged(new ElementChangedEventArgs<TElement>(Element));
         }
 
         protected virtual void OnElementChanged(ElementChangedEventArgs<TElement> e)
@@ -238,11 +235,8 @@ namespace Xamarin.Forms.Platform.Android
 
         public static int ToolbarResource { get; set; }
 
-        Application _application;
-
         protected void LoadApplication(Application application)
         {
-            _application = application ?? throw new ArgumentNullException(nameof(application));
             Console.WriteLine($"[Android] {GetType().Name} shows {application.GetType().Name}");
         }
     }

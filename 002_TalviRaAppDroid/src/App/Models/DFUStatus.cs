@@ -5,8 +5,5 @@ namespace TalviRa.App.Models
     /// </summary>
     public enum DFUStatus
     {
-        DeviceConnected,
-        Started,
-        Completed
     }
 }

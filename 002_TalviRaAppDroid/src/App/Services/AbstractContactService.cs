@@ -14,11 +14,9 @@ namespace TalviRa.App.Services
         protected AbstractContactService(ILogger logger, IPageDialogService pageDialogService)
         {
             Logger = logger;
-            PageDialogService = pageDialogService;
         }
 
         protected ILogger Logger { get; }
-        protected IPageDialogService PageDialogService { get; }
 
         /// <summary>
         /// Whether the user has granted the contacts-read permission.
