@@ -17,7 +17,7 @@ namespace Android.Runtime
 namespace Java.Lang
 {
     /// <summary>
-    /// Base of every bound Java type; here it owns no Java peer, so disposing only marks it.
+    /// Base of every bound Java type; here it owns no Java peer, so disposing does nothing.
     /// </summary>
     public class Object : IDisposable
     {

@@ -170,8 +170,7 @@ namespace TalviRa.Tests.Uno
 
         /// <summary>
         /// J22: a Wi-Fi scan reports each network the lock sees (a second scan's networks reach only
-        /// the second), the status is read, and a firmware
-        /// update is started and resumed.
+        /// the second), the status is read, and a firmware update is started and resumed.
         /// </summary>
         [Fact]
         public async Task WiFiAndFirmwareUpdate()
