@@ -73,7 +73,11 @@ namespace TalviRa.BluetoothSDK
                             if (MessageFactory.IsForServer((Messages.Enumerations.KeyID)BitConverter.ToUInt16(bytes, 2))) { return; }
                             // Skipping the 4-byte header yields the plain message body; a null
                             // result means it did not parse as plaintext.
-                            var message = MessageFactory.Parse(bytes.Skip(4).ToArray());
+                            Message message = null;
+                            // Sealed bytes whose first two name a message type read as an unknown
+                            // protocol; they are opened below.
+                            try { message = MessageFactory.Parse(bytes.Skip(4).ToArray()); }
+                            catch (Exception ex) when (ex.Message.Contains("Unsupported protocol") && device.DeviceInfo != null) { }
                             // Maybe this is encrypted?
                             if (message is null && device.DeviceInfo != null)
                             {

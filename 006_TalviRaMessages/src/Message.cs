@@ -7,8 +7,8 @@ using System.Collections.Generic;
 namespace TalviRa.Messages
 {
     /// <summary>
-    /// Messages compare by header and serialized length only, so two bodies of equal size under the
-    /// same header count as equal.
+    /// Messages compare by header and body bytes; the hash takes the serialized length, which equal
+    /// bodies share.
     /// </summary>
     public abstract class Message : IMessage, IEquatable<Message>
     {
@@ -75,11 +75,11 @@ namespace TalviRa.Messages
         {
             return other is not null &&
                    EqualityComparer<IMessageHeader>.Default.Equals(this.Header, other.Header) &&
-                   this.Length == other.Length;
+                   System.Linq.Enumerable.SequenceEqual(this.CreateBody(), other.CreateBody());
         }
 
         /// <summary>
-        /// Hashes the same values Equals compares, so equal messages share a hash code; the
+        /// Hashes the header and the length, so equal messages share a hash code; the
         /// multiplications wrap under default unchecked arithmetic.
         /// </summary>
         public override int GetHashCode()

@@ -163,16 +163,22 @@ namespace TalviRa.Messages
         }
 
         /// <summary>
-        /// First tries to read the envelope as plain text; only when that gives null does it try
-        /// decryption.
+        /// First tries to read the envelope as plain text; only when that gives null or an unknown
+        /// protocol does it try decryption.
         /// </summary>
         public static Message Parse(byte[] envelope, byte[] privateKey, byte[] publicKey, IEncryptor encryptor)
         {
             // Skips the 2-byte length and 2-byte KeyID of the envelope header.
             var publicMessage = envelope.SubArray(4);
 
-            if (Parse(publicMessage) is Message message)
-                return message;
+            try
+            {
+                if (Parse(publicMessage) is Message message)
+                    return message;
+            }
+            // Sealed bytes whose first two name a message type read as an unknown protocol; they
+            // are opened below.
+            catch (Exception exception) when (exception.Message.StartsWith("Unsupported protocol")) { }
 
             // KeyID is for server, but no body => Not ours
             if (publicKey == null)

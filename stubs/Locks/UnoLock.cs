@@ -98,20 +98,8 @@ namespace TalviRa.Locks
             ? Sealed(key, message)
             : new Envelope(KeyID.Public, message).ToBytes());
 
-        /// <summary>
-        /// The app reads every envelope as plain first, so a seal whose first bytes name a message
-        /// type would be misread; such a seal is drawn again with a new nonce.
-        /// </summary>
-        private byte[] Sealed(KeyID key, Message message)
-        {
-            byte[] envelope;
-            do
-            {
-                envelope = new Envelope(key, message).ToEncryptedBytes(_encryptor, Keys.PrivateKey, AppPublicKey);
-            }
-            while (Enum.IsDefined(typeof(MessageType), BitConverter.ToUInt16(envelope, 4)));
-            return envelope;
-        }
+        private byte[] Sealed(KeyID key, Message message) =>
+            new Envelope(key, message).ToEncryptedBytes(_encryptor, Keys.PrivateKey, AppPublicKey);
 
         private IProtocol Header(IProtocol request) => request is ProtocolV2
             ? new ProtocolV2(_lastSequence, _challenge ?? new byte[ProtocolV2.ChallengeLength])

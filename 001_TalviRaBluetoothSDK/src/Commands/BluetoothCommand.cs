@@ -168,7 +168,7 @@ namespace TalviRa.BluetoothSDK.Commands
             {
                 // A pre-parsed message is tried first. Otherwise the raw data is decrypted with
                 // the app's private key and the device's public key.
-                message = MessageFactory.Parse(args.Message) ?? MessageFactory.Parse(args.Data, Session.AppPrivateKey, Device.DeviceInfo?.PublicKey, Encryptor);
+                message = args.Parsed ?? MessageFactory.Parse(args.Data, Session.AppPrivateKey, Device.DeviceInfo?.PublicKey, Encryptor);
             }
             catch (MissingKeysException ex)
             {

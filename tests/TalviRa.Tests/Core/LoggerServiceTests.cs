@@ -48,7 +48,7 @@ namespace TalviRa.Tests.Core
             {
                 Assert.Matches($@"\[{level}\] \[LoggerServiceTests.cs:\d+\] \[{nameof(LogsEachLevelToTheFileAndEventsToAnalytics)}\] {message}\n", text);
             }
-            Assert.Contains("mel-msg", text);
+            Assert.Matches(@"\[WRN\] \[LoggerService.cs:\d+\] \[Log\] mel-msg\n", text);
             Assert.Contains($"ConnectionEstablished - ManufacturerId: {lockId},ConnectTime: 00:00:02", text);
             Assert.Equal(new[] { Path.Combine(dir, "app.log") }, service.GetLogFiles());
 
@@ -66,6 +66,7 @@ namespace TalviRa.Tests.Core
 
             log.Report(ex, new Dictionary<string, string> { ["lock"] = "A1B2C3D4E5F6" });
             log.TrackEvent(AnalyticsEvent.DoDisconnect);
+            ((Microsoft.Extensions.Logging.ILogger)service).LogCritical(new TimeoutException("no reply"), "mel-critical");
 
             Assert.Contains(ex, Crashes.Sent);
             Assert.Contains(Analytics.Sent, e => e.Name == "DoDisconnect" && e.Properties == null);
@@ -73,6 +74,8 @@ namespace TalviRa.Tests.Core
             Assert.Contains("[ERR]", text);
             Assert.Contains("lock jammed\nProperties: lock: A1B2C3D4E5F6", text);
             Assert.Contains("] DoDisconnect" + Environment.NewLine, text);
+            Assert.Contains("[FTL] [LoggerService.cs:", text);
+            Assert.Contains("mel-critical\nSystem.TimeoutException: no reply", text);
         }
     }
 }

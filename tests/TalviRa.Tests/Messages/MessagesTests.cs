@@ -18,11 +18,12 @@ namespace TalviRa.Tests.Messages
         static readonly DateTime Time = Timing.FromLockG2Time(1_700_000_000);
         static readonly byte[] Challenge = { 1, 2, 3, 4, 5, 6 };
 
-        // Encryptor with a zero nonce: a random nonce can start like a plain header (see MessageFactory.Parse).
-        class ZeroNonceEncryptor : IEncryptor
+        // Encryptor with a fixed nonce (zero unless set): a random nonce can start like a plain header.
+        internal class ZeroNonceEncryptor : IEncryptor
         {
             readonly Encryptor _inner = new Encryptor();
-            public byte[] Encrypt(byte[] message, byte[] privateKey, byte[] publicKey) => _inner.Encrypt(message, privateKey, publicKey, new byte[24]);
+            public byte[] Nonce { get; init; } = new byte[24];
+            public byte[] Encrypt(byte[] message, byte[] privateKey, byte[] publicKey) => _inner.Encrypt(message, privateKey, publicKey, Nonce);
             public byte[] Encrypt(byte[] message, byte[] privateKey, byte[] publicKey, byte[] nonce) => _inner.Encrypt(message, privateKey, publicKey, nonce);
             public byte[] Decrypt(byte[] cipherText, byte[] privateKey, byte[] publicKey) => _inner.Decrypt(cipherText, privateKey, publicKey);
         }
@@ -39,6 +40,10 @@ namespace TalviRa.Tests.Messages
             Assert.Equal(KeyID.AdminApp, (KeyID)BitConverter.ToUInt16(sealedBytes, 2));
             Assert.Equal(LockOperation.Lock, Assert.IsType<LockUnlockStateMessage>(opened).Operation);
             Assert.Equal(sent.Header.Protocol, opened.Header.Protocol);
+            // A nonce that starts like a CommandResponse of an unknown protocol (9) is still opened.
+            var lookalike = new ZeroNonceEncryptor { Nonce = new byte[] { 1, 0, 9, 0 }.Concat(new byte[20]).ToArray() };
+            var misleading = new Envelope(KeyID.AdminApp, sent).ToEncryptedBytes(lookalike, app.PrivateKey, lockKeys.PublicKey);
+            Assert.IsType<LockUnlockStateMessage>(MessageFactory.Parse(misleading, lockKeys.PrivateKey, app.PublicKey, new Encryptor()));
 
             var plain = new Envelope(KeyID.Public, new BasicInfoRequestMessage(new ProtocolV1(3, Time))).ToBytes();
             Assert.Equal(10, BitConverter.ToUInt16(plain, 0));
@@ -107,7 +112,10 @@ namespace TalviRa.Tests.Messages
                 Assert.IsType(message.GetType(), parsed);
                 Assert.Equal(message.Header, parsed.Header);
                 Assert.Equal(bytes.Hex(), parsed.ToBytes().Hex());
+                Assert.Equal(message, parsed);
             }
+            // Same header, bodies of one length: two messages.
+            Assert.NotEqual(new LockUnlockStateMessage(new ProtocolV1(42, Time), LockOperation.Unlock), new LockUnlockStateMessage(new ProtocolV1(42, Time), LockOperation.Lock));
         }
 
         [Fact]

@@ -149,6 +149,12 @@ namespace TalviRa.Tests.Uno
             Assert.True(await Run(device, read));
             Assert.Equal(new byte[] { 7, 8 }, value);
             device.ResetCommandQueue();
+
+            // A seal whose nonce starts like a CommandResponse of an unknown protocol (9) is still opened.
+            var lookalike = new TalviRa.Tests.Messages.MessagesTests.ZeroNonceEncryptor { Nonce = new byte[] { 1, 0, 9, 0 }.Concat(new byte[20]).ToArray() };
+            var reply = new Envelope(KeyID.AdminApp, new LockStateResponseMessage(new ProtocolV2(9, new byte[ProtocolV2.ChallengeLength]), TalviRa.Messages.Enumerations.LockState.Locked))
+                .ToEncryptedBytes(lookalike, MainApp.Resolve<IApplicationKeys>().KeyPair.PrivateKey, device.DeviceInfo.PublicKey);
+            Assert.IsType<LockStateResponseMessage>(new EnvelopeReceivedEventArgs((BluetoothDevice)device, reply).Parsed);
         }
 
         /// <summary>

@@ -50,8 +50,8 @@ namespace TalviRa.App.Services
         // Base methods
         public virtual void Log(string message, LogLevel level, [CallerMemberName] string callerName = "", [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0)
         {
-            // Writes at Information regardless of the level passed in.
-            _logger.Information(FormatLogMessage(message, callerName, sourceFilePath, sourceLineNumber));
+            // Serilog numbers its levels as Microsoft's do: Trace is Verbose, Critical is Fatal.
+            _logger.Write((Serilog.Events.LogEventLevel)level, FormatLogMessage(message, callerName, sourceFilePath, sourceLineNumber));
         }
 
         public virtual void Verbose(string message, [CallerMemberName] string callerName = "", [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0)
@@ -113,7 +113,7 @@ namespace TalviRa.App.Services
             var message = formatter?.Invoke(state, exception) ?? String.Format("{0} - State {1}", eventId, state);
             // Goes through the virtual Log, so an override such as MockLogger also silences the
             // Microsoft.Extensions.Logging path.
-            Log(message, logLevel);
+            Log(exception == null ? message : message + "\n" + exception, logLevel);
         }
 
         [SuppressMessage("ReSharper", "ParameterHidesMember")]
