@@ -18,7 +18,8 @@ namespace TalviRa.BluetoothSDK
             Observable.Create<MsgDeviceInfo>(obs =>
             {
                 // We cannot read the proper version, because devices can be in a bad state.
-                bleCommandFactory.Create<IWriteRawCmd>(device.DeviceType)
+                var subscriptions = new System.Reactive.Disposables.CompositeDisposable();
+                subscriptions.Add(bleCommandFactory.Create<IWriteRawCmd>(device.DeviceType)
                     .Init("b")
                     .Execute(device)
                     .Timeout(TimeSpan.FromSeconds(3))
@@ -33,17 +34,14 @@ namespace TalviRa.BluetoothSDK
                         // 3.9.0.
                         var match = regx.Match(str);
 
-                        if (match.Success)
+                        if (match.Success && Version.TryParse(match.Groups["version"].Value, out var version))
                         {
-                            // A two-part version like "3.9" leaves Build at -1, which the uint
-                            // cast turns into 4294967295; an empty capture makes Version.Parse
-                            // throw inside the handler.
-                            var version = Version.Parse(match.Groups["version"].Value);
+                            // A two-part version like "3.9" leaves Build at -1, which counts as 0.
                             var info = new MsgDeviceInfo
                             {
                                 Major = (uint)version.Major,
                                 Minor = (uint)version.Minor,
-                                Build = (uint)version.Build,
+                                Build = (uint)Math.Max(version.Build, 0),
                                 Bootloader = 2,
                                 Softdevice = 256
                             };
@@ -51,21 +49,20 @@ namespace TalviRa.BluetoothSDK
                         }
                         else
                         {
-                            // Both a non-matching reply and an error or timeout from the raw query
-                            // end up here.
+                            // A non-matching reply or an unreadable version, and an error or timeout
+                            // from the raw query, end up here.
                             InsecureGetVersion();
                         }
-                    }, ex => InsecureGetVersion());
+                    }, ex => InsecureGetVersion()));
                 void InsecureGetVersion() =>
-                    bleCommandFactory.Create<IReadDeviceInfoCmd>(device.DeviceType)
+                    subscriptions.Add(bleCommandFactory.Create<IReadDeviceInfoCmd>(device.DeviceType)
                         .Execute(device)
                         .Subscribe(
                             info => obs.Respond(info),
                             ex => obs.OnError(ex),
-                            () => obs.OnCompleted());
-                // The inner subscriptions are not tied to this result, so disposing it does not
-                // cancel the commands in flight.
-                return System.Reactive.Disposables.Disposable.Empty;
+                            () => obs.OnCompleted()));
+                // Disposing the result disposes the commands' subscriptions.
+                return subscriptions;
             });
     }
 }

@@ -46,6 +46,7 @@ namespace TalviRa.BluetoothSDK
         private IDisposable _receiver;
         private IDisposable _connectObserver;
         private IDisposable _disconnectObserver;
+        private IDisposable _connectionFailedObserver;
 
         private DateTime _lastSeen;
         private bool _isInSetupMode;
@@ -113,6 +114,7 @@ namespace TalviRa.BluetoothSDK
                     {
                         _connectObserver?.Dispose();
                         _disconnectObserver?.Dispose();
+                        _connectionFailedObserver?.Dispose();
                         _receiver?.Dispose();
                     }
 
@@ -123,7 +125,7 @@ namespace TalviRa.BluetoothSDK
 
                     if (value != null)
                     {
-                        value.WhenConnectionFailed()
+                        _connectionFailedObserver = value.WhenConnectionFailed()
                             .Subscribe(
                                 _ => _logger.TrackEvent(AnalyticsEvent.ConnectionFailed, AnalyticsKey.ManufacturerId, ManufacturerID));
                         _connectObserver = value.WhenConnected().Subscribe(OnPeripheralConnected);
@@ -647,7 +649,14 @@ namespace TalviRa.BluetoothSDK
             {
                 var tcs = new TaskCompletionSource<bool>();
 
-                Peripheral?.WriteCharacteristic(service.ToGuid(), characteristic.ToGuid(), chunk).Subscribe(
+                // Without a peripheral nothing is written, which counts as a failed write.
+                var peripheral = Peripheral;
+                if (peripheral == null)
+                {
+                    return Task.FromResult(false);
+                }
+
+                peripheral.WriteCharacteristic(service.ToGuid(), characteristic.ToGuid(), chunk).Subscribe(
                     result =>
                     {
                         tcs.TrySetResult(true);
@@ -692,6 +701,7 @@ namespace TalviRa.BluetoothSDK
                 _receiver?.Dispose();
                 _connectObserver?.Dispose();
                 _disconnectObserver?.Dispose();
+                _connectionFailedObserver?.Dispose();
             }
         }
 

@@ -45,6 +45,7 @@ namespace TalviRa.BluetoothSDK
         private readonly IStorage _storage;
         private bool _receivedAdvertisement;
         private Timer _scanTimer;
+        private readonly IDisposable _statusObserver;
 
         public ISet<IBluetoothDevice> KnownDevices { get; } = new HashSet<IBluetoothDevice>();
 
@@ -55,7 +56,7 @@ namespace TalviRa.BluetoothSDK
             _encryptor = encryptor;
             _storage = storage;
 
-            _bleManager.WhenStatusChanged().Subscribe(state =>
+            _statusObserver = _bleManager.WhenStatusChanged().Subscribe(state =>
             {
                 Logger.Info($"Bluetooth state changed: {state}");
                 // workaround since BLE state event doesn't trigger on connection drop
@@ -111,7 +112,7 @@ namespace TalviRa.BluetoothSDK
             {
                 // Only untracked peripherals with "Friday" in their name are cancelled, so
                 // connections to devices already held in _fridayDevices survive a rescan.
-                foreach (var peripheral in peripherals.Where(x => x.Name.Contains("Friday") && !_fridayDevices.ContainsKey(x.Uuid)))
+                foreach (var peripheral in peripherals.Where(x => x.Name?.Contains("Friday") == true && !_fridayDevices.ContainsKey(x.Uuid)))
                 {
                     Logger.Warn("Canceling connection for " + peripheral.Name);
                     peripheral.CancelConnection();
@@ -235,8 +236,8 @@ namespace TalviRa.BluetoothSDK
                         ob.OnError(new GetKnownDeviceException(GetKnownDeviceException.Steps.DeviceNotFoundUsingKnownPeripheral));
                         return;
                     }
-                    var knownDevice = new BluetoothDevice(Logger, _encryptor, peripheral, new AdvertisementData(FridayCompanyId, manufacturerId), this, _applicationKeys);
-                    // This replaces any device already tracked under this Uuid.
+                    // A device the scan already tracks is handed back, with its handlers.
+                    var knownDevice = _fridayDevices.ContainsKey(peripheral.Uuid) ? _fridayDevices[peripheral.Uuid] : new BluetoothDevice(Logger, _encryptor, peripheral, new AdvertisementData(FridayCompanyId, manufacturerId), this, _applicationKeys);
                     _fridayDevices[peripheral.Uuid] = knownDevice;
                     ob.OnNext(knownDevice);
                     ob.OnCompleted();
@@ -273,14 +274,15 @@ namespace TalviRa.BluetoothSDK
         }
 
         /// <summary>
-        /// Only the timer is released, and only on the explicit Dispose path. The finalizer path
-        /// does nothing.
+        /// The timer and the status watch are released, only on the explicit Dispose path. The
+        /// finalizer path does nothing.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {
                 _scanTimer?.Dispose();
+                _statusObserver?.Dispose();
             }
         }
 

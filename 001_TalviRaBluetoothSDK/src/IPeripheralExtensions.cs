@@ -92,7 +92,7 @@ namespace TalviRa.BluetoothSDK
         }
 
         internal static IObservable<string> ReceiveDuoText(this IPeripheral peripheral)
-            => peripheral.ReceiveDuo().Select(result => Encoding.UTF8.GetString(result.Data));
+            => peripheral.ReceiveDuo().Where(result => result.Data != null).Select(result => Encoding.UTF8.GetString(result.Data));
         
         internal static IObservable<byte[]> ReceiveDuoBytes(this IPeripheral peripheral)
             => peripheral.ReceiveDuo().Where(gatt => gatt.Data != null).Select(gatt => gatt.Data);

@@ -92,7 +92,7 @@ namespace TalviRa.BluetoothSDK.Commands
                 // report ends the command.
                 try
                 {
-                    var message = MessageFactory.Parse(args.Message, Session.AppPrivateKey, Device.DeviceInfo.PublicKey, Encryptor);
+                    var message = MessageFactory.Parse(args.Data, Session.AppPrivateKey, Device.DeviceInfo.PublicKey, Encryptor);
                     Logger.Debug(args.Data.Hex());
                     Logger.Info($"Received message not for server: {message?.ToString() ?? "null"}");
 

@@ -43,12 +43,13 @@ namespace TalviRa.BluetoothSDK.Extensions
                 {
                     // Take(1) starts notifications on the first connection only; a later reconnect
                     // does not start them again.
-                    peripheral
+                    IDisposable notifications = null;
+                    var connected = peripheral
                         .WhenConnected()
                         .Take(1)
                         .Subscribe(_ =>
                         {
-                            peripheral
+                            notifications = peripheral
                                 .Notify(DeviceService.NordicUart.ToGuid(), DeviceCharacteristic.NordicUartTX.ToGuid())
                                 .Subscribe(obs.OnNext);
                         });
@@ -58,9 +59,10 @@ namespace TalviRa.BluetoothSDK.Extensions
                         .WhenConnectionFailed()
                         .Subscribe(ex => { obs.OnError(ex); });
 
-                    // Disposing stops only the connection-failure watch.
                     return () =>
                     {
+                        connected.Dispose();
+                        notifications?.Dispose();
                         errorObserver?.Dispose();
                     };
                 });
@@ -77,7 +79,7 @@ namespace TalviRa.BluetoothSDK.Extensions
         /// </summary>
         public static IObservable<string> ReceiveDuoText(this IPeripheral peripheral)
         {
-            return peripheral.ReceiveDuo().Select((result) => Encoding.UTF8.GetString(result.Data));
+            return peripheral.ReceiveDuo().Where(result => result.Data != null).Select((result) => Encoding.UTF8.GetString(result.Data));
         }
 
 

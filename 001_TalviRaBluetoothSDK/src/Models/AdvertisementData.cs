@@ -100,7 +100,7 @@ namespace TalviRa.BluetoothSDK.Models
 		}
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return HashCode.Combine(CompanyIdentifier, Flag, State);
 		}
 
 		public static bool operator ==(AdvertisementData left, AdvertisementData right)

@@ -36,7 +36,7 @@ namespace TalviRa.Tests.Duo
         const FridayDeviceType Duo = FridayDeviceType.Duo;
         const string Code = "123456";
         const string QueueLock = "D0E000000013", ReplyLock = "D0E000000113", InfoLock = "D0E000000014", SetupLock = "D0E000000015",
-            ControlLock = "D0E000000016", WiFiLock = "D0E000000017", MaintenanceLock = "D0E000000018",
+            ControlLock = "D0E000000016", WiFiLock = "D0E000000017", UnreadLock = "D0E000000117", MaintenanceLock = "D0E000000018",
             DfuLock = "D0E000000118", ResetLock = "D0E000000218";
 
         static IBluetoothService Bluetooth => MainApp.Resolve<IBluetoothService>();
@@ -50,7 +50,7 @@ namespace TalviRa.Tests.Duo
         static readonly Lazy<bool> InRange = new Lazy<bool>(() =>
         {
             Host.Boot();
-            Register(true, QueueLock, ReplyLock, InfoLock, SetupLock, ControlLock, WiFiLock, MaintenanceLock, DfuLock, ResetLock);
+            Register(true, QueueLock, ReplyLock, InfoLock, SetupLock, ControlLock, WiFiLock, UnreadLock, MaintenanceLock, DfuLock, ResetLock);
             return true;
         });
 
@@ -201,6 +201,10 @@ namespace TalviRa.Tests.Duo
             await Task.Delay(2000);
             Assert.True(device.Alive());
 
+            // A send to a device whose link was cleared fails at once.
+            var cleared = new BluetoothDevice(new TalviRa.App.Utils.Mocks.MockLogger(), null, device.Peripheral, device.AdvertisementData, Bluetooth, null) { Peripheral = null };
+            Assert.False(await cleared.SendAsync(new byte[] { 1 }).WaitAsync(TimeSpan.FromSeconds(10)));
+
             device.StopPersistantConnection();
             var dropped = device.OnDisconnected.FirstAsync().Timeout(TimeSpan.FromSeconds(10)).ToTask();
             await Last(Factory.Create<IIdentifyAccessoryCmd>(Duo).Execute(device));
@@ -308,21 +312,34 @@ namespace TalviRa.Tests.Duo
         [Fact]
         public async Task WiFi()
         {
+            // Before the lock's key is read nothing can be sealed for it, and the caller hears so.
+            _ = InRange.Value;
+            var unread = await Find(UnreadLock);
+            unread.PersistConnection();
+            Assert.IsType<Sodium.Exceptions.KeyOutOfRangeException>(await Record.ExceptionAsync(() => Last(Factory.Create<IWiFiSetModeCmd>(Duo).Mode(1).Execute(unread))));
             var device = await Ready(WiFiLock);
+            // A Wi-Fi text command queued behind a debug read passes over that read's lines.
+            async Task<T> BehindDebugRead<T>(Func<IObservable<T>> command)
+            {
+                var debug = Last(Factory.Create<IReadDebugInfoCmd>(Duo).Execute(device));
+                var result = await Last(command());
+                await debug;
+                return result;
+            }
 
             Assert.False(await Last(Factory.Create<IWiFiEnableCmd>(Duo).Execute(device)));
             var networks = await All(Factory.Create<IWiFiScanCmd>(Duo).Execute(device));
             Assert.Equal(new[] { ("TalviRa-Home", -48), ("Neighbour", -77) }, networks.Select(n => (n.SSID, n.RSSI)));
             await Assert.ThrowsAnyAsync<Exception>(() => Last(Factory.Create<IWiFiSetupCmd>(Duo).Init("TalviRa-Home", "wrong").Execute(device)));
             await Assert.ThrowsAnyAsync<Exception>(() => Last(Factory.Create<IWiFiPingCmd>(Duo).Execute(device)));
-            await Last(Factory.Create<IWiFiSetupCmd>(Duo).Init("TalviRa-Home", "talvira123").Execute(device));
-            Assert.True(await Last(Factory.Create<IWiFiEnableCmd>(Duo).Execute(device)));
+            await BehindDebugRead(() => Factory.Create<IWiFiSetupCmd>(Duo).Init("TalviRa-Home", "talvira123").Execute(device));
+            Assert.True(await BehindDebugRead(() => Factory.Create<IWiFiEnableCmd>(Duo).Execute(device)));
             Assert.Equal(48, await Last(Factory.Create<IWiFiPingCmd>(Duo).Execute(device)));
             await Last(Factory.Create<IWiFiSetModeCmd>(Duo).Mode(1).Execute(device));
             var firmware = new Uri("https://firmware.talvira.invalid/duo.bin");
             await Last(Factory.Create<IWiFiUpdateCmd>(Duo).SetFirmwareUrl(firmware).Execute(device));
             await Last(Factory.Create<IWiFiWriteSettingsCmd>(Duo).SetSettings(new WiFiSettings { Ssid = "Neighbour", Password = "secret" }).Execute(device));
-            await Last(Factory.Create<IWiFiDisableCmd>(Duo).Execute(device));
+            await BehindDebugRead(() => Factory.Create<IWiFiDisableCmd>(Duo).Execute(device));
             await Assert.ThrowsAnyAsync<Exception>(() => Last(Factory.Create<IWiFiUpdateCmd>(Duo).SetFirmwareUrl(firmware).Execute(device)));
             device.ResetCommandQueue();
         }

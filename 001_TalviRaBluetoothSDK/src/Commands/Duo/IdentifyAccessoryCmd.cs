@@ -24,8 +24,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                         {
                             if (msg is CommandResponse rsp)
                             {
-                                // Non-success responses are ignored, so the observable only ends
-                                // on success or a stream error.
+                                // Other statuses are failed by ReceiveMessages' general handler.
                                 if (rsp.Status == CommandResponse.Types.Status.Success)
                                 {
                                     obs.OnCompleted();

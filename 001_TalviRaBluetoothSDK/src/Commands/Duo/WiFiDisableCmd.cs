@@ -26,13 +26,13 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                 var receiver = device.Peripheral.ReceiveDuoText().Subscribe(
                     text =>
                     {
-                        // Any other text ends the observable with an error, including unrelated
-                        // lines arriving first.
+                        // Another answer to "W0" ends the observable with an error; unrelated lines
+                        // are passed over.
                         if (text == "w0>0")
                         {
                             obs.OnCompleted();
                         }
-                        else
+                        else if (text.StartsWith("w0>"))
                         {
                             obs.OnError(new Exception("WiFi did not turn off"));
                         }

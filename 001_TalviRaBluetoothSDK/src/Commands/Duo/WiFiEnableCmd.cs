@@ -39,9 +39,9 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                                 obs.OnNext(false);
                                 obs.OnCompleted();
                                 break;
-                            default:
-                                // Unknown replies emit false before the error, so subscribers
-                                // always see a value.
+                            case var other when other.StartsWith("w1>"):
+                                // Unknown replies to "W1" emit false before the error, so
+                                // subscribers always see a value; unrelated lines are passed over.
                                 obs.OnNext(false);
                                 obs.OnError(new Exception($"Failed to start WiFi: {text}"));
                                 break;

@@ -37,6 +37,11 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                         if (countMatch != null && countMatch.Success)
                         {
                             expected = ParsingHelpers.ParseNumber(countMatch.Groups["count"].Value);
+                            // With no access points found nothing more follows.
+                            if (count >= expected)
+                            {
+                                obs.OnCompleted();
+                            }
                         }
                         else
                         {

@@ -15,11 +15,13 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
     {
         private IConnectableObservable<Unit> _hotObservable;
         private int _mode;
+        private Action<Exception> _sendFailed;
 
         public IObservable<Unit> Execute(IBluetoothDevice device)
         {
             _hotObservable = Observable.Create<Unit>(obs =>
             {
+                _sendFailed = obs.OnError;
                 return Disposable.Create(
                     device
                         .ReceiveMessages(this)
@@ -27,8 +29,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                         {
                             if (msg is CommandResponse rsp)
                             {
-                                // Non-success responses are ignored, so a refused mode leaves the
-                                // stream open.
+                                // Other statuses are failed by ReceiveMessages' general handler.
                                 if (rsp.Status == CommandResponse.Types.Status.Success)
                                 {
                                     obs.OnCompleted();
@@ -57,10 +58,11 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         {
             // Connect before sending so the response is not missed.
             _hotObservable?.Connect();
-            device.SendDuoEncryptedAsync(new WiFiSetMode
+            // A send that fails, or cannot be sealed, ends the results with its error.
+            Observable.FromAsync(() => device.SendDuoEncryptedAsync(new WiFiSetMode
             {
                 Mode = _mode,
-            });
+            })).Subscribe(_ => { }, _sendFailed);
             return _hotObservable;
         }
     }

@@ -36,13 +36,13 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                     text =>
                     {
                         Logger.Debug($"Received {text}");
-                        // Only the exact text "wp>connected" succeeds; any other first reply fails
-                        // the command.
+                        // Only the exact text "wp>connected" succeeds; another "wp>" reply fails the
+                        // command, and unrelated lines are passed over.
                         if (text == "wp>connected")
                         {
                             obs.OnCompleted();
                         }
-                        else
+                        else if (text.StartsWith("wp>"))
                         {
                             obs.OnError(new Exception("Failed to connect"));
                         }

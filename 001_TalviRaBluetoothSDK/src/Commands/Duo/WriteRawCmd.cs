@@ -16,11 +16,10 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         {
             return Observable.Create<string>(obs =>
             {
-                // Execution continues after this error, so the peripheral check and queueing still
-                // run.
                 if (this.Message == null)
                 {
                     obs.OnError(new Exception("Message cannot be null. Call `init` with the raw message to send before executing"));
+                    return Disposable.Empty;
                 }
 
                 if (device.Peripheral == null)
