@@ -26,7 +26,7 @@ namespace TalviRa.App.Droid.Services
         private readonly BluetoothScanCallback _scanCallback;
         private readonly ScanTracker _scanTracker;
         private IDisposable? _scanLimitTimer;
-        internal Subject<ScanResult> ScanSubject { get; } = new Subject<ScanResult>();
+        internal Subject<ScanResult> ScanSubject { get; private set; } = new Subject<ScanResult>();
 
         public AndroidBluetoothService()
         {
@@ -119,8 +119,12 @@ namespace TalviRa.App.Droid.Services
             var bluetoothLeScanner = BluetoothAdapter.DefaultAdapter?.BluetoothLeScanner;
             if (bluetoothLeScanner == null)
             {
-                // Calling OnError ends ScanSubject for all current and future subscribers.
-                ScanSubject.OnError(new BleScanException(BleScanException.ScanError.BluetoothDisabled));
+                // The error ends ScanSubject for its current subscribers; later scans start afresh
+                // on a new subject.
+                IsScanning = false;
+                var failed = ScanSubject;
+                ScanSubject = new Subject<ScanResult>();
+                failed.OnError(new BleScanException(BleScanException.ScanError.BluetoothDisabled));
                 return;
             }
 
@@ -184,9 +188,12 @@ namespace TalviRa.App.Droid.Services
             {
                 base.OnScanFailed(errorCode);
                 _logger.Warn($"Scan failed. Error: '{errorCode}'");
-                // Any scan failure puts ScanSubject into a permanent error state. IsScanning is
-                // not reset here.
-                _service.ScanSubject.OnError(new BleScanException((int)errorCode));
+                // A scan failure ends ScanSubject for its current subscribers; later scans start
+                // afresh on a new subject.
+                _service.IsScanning = false;
+                var failed = _service.ScanSubject;
+                _service.ScanSubject = new Subject<ScanResult>();
+                failed.OnError(new BleScanException((int)errorCode));
             }
         }
 
