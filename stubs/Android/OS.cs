@@ -72,6 +72,8 @@ namespace Android.Util
 
         public int KeyAt(int index) => _values.Keys[index];
 
+        public int Size() => _values.Count;
+
         public object Get(int key) => _values.TryGetValue(key, out var value) ? value : null;
 
         public void Put(int key, object value) => _values[key] = value;

@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
+using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Android.Bluetooth;
 using Prism;
 using Shiny;
 using Shiny.BluetoothLE;
@@ -125,6 +128,45 @@ namespace TalviRa.Tests.App
             }
             service.StopScan();
             Assert.False(overlapped);
+        }
+
+        /// <summary>
+        /// A device that advertises no manufacturer data (the scan record holds an empty list of
+        /// it) is reported with none.
+        /// </summary>
+        [Fact]
+        public async Task ADeviceWithoutManufacturerDataIsReportedWithNone()
+        {
+            Host.Boot();
+            var service = new AndroidBluetoothService();
+            var beacon = new Beacon();
+            lock (BluetoothAdapter.SimulatedDevices) BluetoothAdapter.SimulatedDevices.Add(beacon);
+            try
+            {
+                var result = await service.Scan().FirstAsync(r => r.Peripheral.Name == beacon.Name).Timeout(TimeSpan.FromSeconds(10));
+                Assert.Null(result.AdvertisementData.ManufacturerData);
+            }
+            finally
+            {
+                service.StopScan();
+                lock (BluetoothAdapter.SimulatedDevices) BluetoothAdapter.SimulatedDevices.Remove(beacon);
+            }
+        }
+
+        /// <summary>
+        /// A device that is no lock: it advertises no manufacturer data.
+        /// </summary>
+        sealed class Beacon : ISimulatedDevice
+        {
+            public string Address => "0F:0F:0F:0F:0F:0F";
+            public string Name => "Beacon";
+            public int Rssi => -70;
+            public ushort CompanyId => 0x004C;
+            public byte[] ManufacturerData => null;
+            public IReadOnlyDictionary<Guid, Guid[]> Services { get; } = new Dictionary<Guid, Guid[]>();
+            public void OnConnected(ISimulatedLink link) { }
+            public void OnDisconnected() { }
+            public void OnWrite(Guid service, Guid characteristic, byte[] value) { }
         }
     }
 }

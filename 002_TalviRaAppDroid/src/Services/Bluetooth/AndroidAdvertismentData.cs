@@ -17,8 +17,9 @@ namespace TalviRa.App.Droid.Services.Bluetooth
             {
                 var record = scanResult.ScanRecord;
 
-                // Returns null when the advertisement carries no manufacturer data.
-                if (record?.ManufacturerSpecificData == null)
+                // Returns null when the advertisement carries no manufacturer data (an empty array
+                // or none).
+                if (record?.ManufacturerSpecificData == null || record.ManufacturerSpecificData.Size() == 0)
                 {
                     return null!;
                 }
