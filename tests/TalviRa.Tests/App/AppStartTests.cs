@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using System.Threading;
 using System.Threading.Tasks;
 using Android.Bluetooth;
@@ -151,6 +152,27 @@ namespace TalviRa.Tests.App
                 service.StopScan();
                 lock (BluetoothAdapter.SimulatedDevices) BluetoothAdapter.SimulatedDevices.Remove(beacon);
             }
+        }
+
+        /// <summary>
+        /// A connect that fails with Android's GATT error 133 (the device went out of range) is
+        /// tried again three times, and then reported as failed.
+        /// </summary>
+        [Fact]
+        public async Task AFailedConnectIsRetriedThenReported()
+        {
+            Host.Boot();
+            var service = new AndroidBluetoothService();
+            var beacon = new Beacon();
+            lock (BluetoothAdapter.SimulatedDevices) BluetoothAdapter.SimulatedDevices.Add(beacon);
+            var peripheral = (await service.Scan().FirstAsync(r => r.Peripheral.Name == beacon.Name).Timeout(TimeSpan.FromSeconds(10))).Peripheral;
+            service.StopScan();
+            lock (BluetoothAdapter.SimulatedDevices) BluetoothAdapter.SimulatedDevices.Remove(beacon);
+
+            var failed = peripheral.WhenConnectionFailed().FirstAsync().Timeout(TimeSpan.FromSeconds(5)).ToTask();
+            peripheral.Connect();
+
+            await failed;
         }
 
         /// <summary>

@@ -311,11 +311,13 @@ namespace TalviRa.App.Droid.Services.Bluetooth
                         case 62: // timeout
                         case 133: // android's generic GATT error
                             // Up to three silent reconnects per failure run; after that
-                            // subscribers to WhenConnectionFailed are told instead.
+                            // subscribers to WhenConnectionFailed are told instead. The link is
+                            // down already, so Status says so before Connect reads it.
                             if (this._connectRetryCount < MaxConnectRetryCount)
                             {
                                 this._connectRetryCount++;
                                 _logger.Warn($"Connect failed. Attempting silent reconnect");
+                                this.Status = state;
                                 this.Connect();
                             }
                             else
