@@ -176,6 +176,10 @@ namespace TalviRa.App.Droid.Services.Bluetooth
                             source.TrySetException(ex);
                             obs.OnError(ex);
                         }
+                    }, ex =>
+                    {
+                        source.TrySetException(ex);
+                        obs.OnError(ex);
                     });
 
                 // A refused request fails the observer, but source is left to the one-second
