@@ -79,6 +79,9 @@ namespace TalviRa.App.Droid.Services.Bluetooth
             }
 
             _semaphore.Release();
+            // A command enqueued after the last dequeue found this loop still running; it is run now.
+            if (!_commands.IsEmpty)
+                this.Run();
         }
     }
 }
