@@ -19,15 +19,15 @@ namespace TalviRa.App.Droid.Services
     class NotificationActivity : Activity
     {
         /// <summary>
-        /// When tapped with no app task running, it relaunches itself in a new task, carrying the
-        /// extras along. It always finishes immediately.
+        /// When tapped with no app task running, it starts the app (MainActivity) in a new task,
+        /// carrying the extras along. It always finishes immediately.
         /// </summary>
         protected override void OnCreate(Android.OS.Bundle? savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             if (IsTaskRoot)
             {
-                var intent = new Intent(this, Class.FromType(typeof(NotificationActivity)));
+                var intent = new Intent(this, Class.FromType(typeof(MainActivity)));
                 intent.SetFlags(ActivityFlags.NewTask);
                 intent.PutExtras(Intent.Extras);
                 StartActivity(intent);

@@ -223,7 +223,7 @@ namespace TalviRa.Tests.Services
         }
 
         [Fact]
-        public async Task DfuSendsTheDefaultFirmwareAndItsNotificationReopensTheUpdate()
+        public async Task DfuSendsTheDefaultFirmwareAndItsNotificationReopensTheApp()
         {
             // The Uno of stubs/Locks/locks.json, in range since boot.
             const string unoLock = "0A0B1C2D3E4F", address = "0A:0B:1C:2D:3E:4F";
@@ -247,7 +247,8 @@ namespace TalviRa.Tests.Services
             File.Delete(firmware);
             Assert.Contains(address + ": Proress 100", ReadLog(from));
 
-            // The user has left the app; tapping the DFU notification starts its activity as the task root.
+            // The user has left the app; tapping the DFU notification starts its activity as the
+            // task root, which starts the app.
             mainActivity.Finish();
             var tap = Shade.GetActiveNotifications().Single(n => n.Notification.ChannelId == "dfu").Notification.ContentIntent.Intent;
             var activity = (Activity)Activator.CreateInstance(tap.Component.Type, true);
@@ -255,7 +256,7 @@ namespace TalviRa.Tests.Services
             activity.PerformCreate(null);
 
             var relaunch = Context.StartedActivities.Last();
-            Assert.Equal((tap.Component.Type, ActivityFlags.NewTask, address), (relaunch.Component.Type, relaunch.Flags, relaunch.GetStringExtra("deviceAddress")));
+            Assert.Equal((typeof(MainActivity), ActivityFlags.NewTask, address), (relaunch.Component.Type, relaunch.Flags, relaunch.GetStringExtra("deviceAddress")));
             Assert.True(activity.IsFinishing);
         }
 
