@@ -111,6 +111,9 @@ namespace TalviRa.App.Droid.Renderers
                     return;
                 }
 
+                // A new label replaces the pin drawn before, so one pin is kept.
+                _makers.ForEach(m => m.Remove());
+                _makers.Clear();
                 RemoveRegion();
                 DrawPin(region);
                 DrawRegion(region);

@@ -220,6 +220,10 @@ namespace TalviRa.Tests.Services
             Assert.Equal((60.2, 24.9), (Assert.Single(google.Markers).Position.Latitude, Assert.Single(google.Markers).Position.Longitude));
             var moved = Assert.Single(google.Circles);
             Assert.Equal((60.2, 24.9, 250d), (moved.Center.Latitude, moved.Center.Longitude, moved.Radius));
+
+            map.Region = new Region("work", new Location(60.3, 24.8), 100, "Work");
+            Assert.Equal("Work", Assert.Single(google.Markers).Title);
+            Assert.Equal(100, Assert.Single(google.Circles).Radius);
         }
 
         [Fact]
