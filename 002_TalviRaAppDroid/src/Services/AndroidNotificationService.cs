@@ -17,7 +17,6 @@ namespace TalviRa.App.Droid.Services
 
         private const string TitleKey = "title";
         private const string MessageKey = "message";
-        private const int PendingIntentId = 0;
         private int _messageId = -1;
 
         public event EventHandler<NotificationEventArgs> NotificationReceived;
@@ -34,8 +33,9 @@ namespace TalviRa.App.Droid.Services
             intent.PutExtra(TitleKey, title);
             intent.PutExtra(MessageKey, message);
 
-            // Every call uses request code 0. OneShot lets the pending intent be sent only once.
-            var pendingIntent = PendingIntent.GetActivity(Application.Context, PendingIntentId, intent, PendingIntentFlags.OneShot);
+            // The message id is the request code, so each notification gets a pending intent of
+            // its own, with its own extras. OneShot lets the pending intent be sent only once.
+            var pendingIntent = PendingIntent.GetActivity(Application.Context, messageId, intent, PendingIntentFlags.OneShot);
 
             using (var builder = new NotificationCompat.Builder(Application.Context, notificationChannel.ToString()))
             {

@@ -119,6 +119,9 @@ namespace TalviRa.Tests.Services
             Assert.NotEqual(first, second);
             var posted = Shade.GetActiveNotifications().ToDictionary(n => n.Id, n => n.Notification);
             Assert.Equal("Unlocked", posted[first].Extras.GetString(Notification.ExtraText));
+            // Android hands back the first pending intent, with its extras, for a second one of the
+            // same request code and target.
+            Assert.NotEqual(posted[first].ContentIntent.RequestCode, posted[second].ContentIntent.RequestCode);
             var tap = posted[second].ContentIntent.Intent;
             Assert.Equal(typeof(MainActivity), tap.Component.Type);
             Assert.Equal(("Front door", "Locked"), (tap.GetStringExtra("title"), tap.GetStringExtra("message")));
