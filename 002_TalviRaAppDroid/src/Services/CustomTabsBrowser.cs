@@ -42,9 +42,15 @@ namespace TalviRa.App.Droid.Services
             // NoHistory keeps the tab off the back stack once sign-in navigates away.
             customTabsIntent.Intent.AddFlags(ActivityFlags.NoHistory);
 
-            // The handler is registered before launching, so a fast redirect is not missed. The
-            // cancellation token is not observed.
+            // The handler is registered before launching, so a fast redirect is not missed. A
+            // sign-in its caller cancels (say, its tab was closed with no redirect) stops waiting
+            // and lets go of the handler.
             OidcCallbackActivity.Callbacks += OnCallback;
+            cancellationToken.Register(() =>
+            {
+                OidcCallbackActivity.Callbacks -= OnCallback;
+                task.TrySetCanceled(cancellationToken);
+            });
             customTabsIntent.LaunchUrl(activity, Android.Net.Uri.Parse(options.StartUrl));
 
             return task.Task;

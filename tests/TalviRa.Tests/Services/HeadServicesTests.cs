@@ -86,6 +86,16 @@ namespace TalviRa.Tests.Services
             Assert.Equal(typeof(MainActivity), Context.StartedActivities.Last().Component.Type);
             // A late second redirect finds no waiting sign-in.
             new OidcCallbackActivity { Intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(redirect)) }.PerformCreate(null);
+
+            // A sign-in its caller gives up (its tab closed with no redirect) ends, and the next
+            // sign-in alone gets the next redirect.
+            using var cancel = new System.Threading.CancellationTokenSource();
+            var abandoned = MainApp.Resolve<IBrowser>().InvokeAsync(new BrowserOptions(start, "talvira://callback"), cancel.Token);
+            cancel.Cancel();
+            Assert.True(abandoned.IsCanceled);
+            var next = MainApp.Resolve<IBrowser>().InvokeAsync(new BrowserOptions(start, "talvira://callback"));
+            new OidcCallbackActivity { Intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(redirect + "2")) }.PerformCreate(null);
+            Assert.Equal(redirect + "2", (await next).Response);
         }
 
         [Fact]
