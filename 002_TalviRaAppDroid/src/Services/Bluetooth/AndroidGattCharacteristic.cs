@@ -149,7 +149,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
         {
             return Observable.Create<CharacteristicGattResult>(obs =>
                 this.Peripheral.Callbacks.DoRequest(
-                    x => x.Gatt.WriteCharacteristic(_native, value, (int)GattWriteType.NoResponse),
+                    x => x.Gatt.WriteCharacteristic(_native, value, (int)(withResponse ? GattWriteType.Default : GattWriteType.NoResponse)),
                     x => x.characteristic?.Uuid == _native.Uuid,
                     x =>
                     {
