@@ -52,7 +52,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
                 var subscription = Peripheral
                     .Callbacks
                     .WroteDescriptor
-                    .Where(x => x.descriptor?.Uuid == _native.Uuid)
+                    .Where(x => x.descriptor == _native)
                     .Select(x => new DescriptorGattResult(this, _native.GetValue()))
                     .Subscribe(obs);
                 Peripheral.WriteDescriptor(_native, data);
