@@ -133,45 +133,23 @@ namespace TalviRa.Tests.App
 
         /// <summary>
         /// A device that advertises no manufacturer data (the scan record holds an empty list of
-        /// it) is reported with none.
+        /// it) is reported with none; a connect to it that fails with Android's GATT error 133 (the
+        /// device went out of range) is tried again three times, and then reported as failed.
         /// </summary>
         [Fact]
-        public async Task ADeviceWithoutManufacturerDataIsReportedWithNone()
+        public async Task ADeviceWithoutManufacturerDataIsReportedAndAFailedConnectRetried()
         {
             Host.Boot();
             var service = new AndroidBluetoothService();
             var beacon = new Beacon();
             lock (BluetoothAdapter.SimulatedDevices) BluetoothAdapter.SimulatedDevices.Add(beacon);
-            try
-            {
-                var result = await service.Scan().FirstAsync(r => r.Peripheral.Name == beacon.Name).Timeout(TimeSpan.FromSeconds(10));
-                Assert.Null(result.AdvertisementData.ManufacturerData);
-            }
-            finally
-            {
-                service.StopScan();
-                lock (BluetoothAdapter.SimulatedDevices) BluetoothAdapter.SimulatedDevices.Remove(beacon);
-            }
-        }
-
-        /// <summary>
-        /// A connect that fails with Android's GATT error 133 (the device went out of range) is
-        /// tried again three times, and then reported as failed.
-        /// </summary>
-        [Fact]
-        public async Task AFailedConnectIsRetriedThenReported()
-        {
-            Host.Boot();
-            var service = new AndroidBluetoothService();
-            var beacon = new Beacon();
-            lock (BluetoothAdapter.SimulatedDevices) BluetoothAdapter.SimulatedDevices.Add(beacon);
-            var peripheral = (await service.Scan().FirstAsync(r => r.Peripheral.Name == beacon.Name).Timeout(TimeSpan.FromSeconds(10))).Peripheral;
+            var result = await service.Scan().FirstAsync(r => r.Peripheral.Name == beacon.Name).Timeout(TimeSpan.FromSeconds(10));
             service.StopScan();
             lock (BluetoothAdapter.SimulatedDevices) BluetoothAdapter.SimulatedDevices.Remove(beacon);
+            Assert.Null(result.AdvertisementData.ManufacturerData);
 
-            var failed = peripheral.WhenConnectionFailed().FirstAsync().Timeout(TimeSpan.FromSeconds(5)).ToTask();
-            peripheral.Connect();
-
+            var failed = result.Peripheral.WhenConnectionFailed().FirstAsync().Timeout(TimeSpan.FromSeconds(5)).ToTask();
+            result.Peripheral.Connect();
             await failed;
         }
 
