@@ -1,4 +1,5 @@
 using System;
+using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 
@@ -18,6 +19,17 @@ namespace TalviRa.BluetoothSDK.Commands
         /// when the command runs.
         /// </summary>
         internal IConnectableObservable<T> Results { get; set; }
+
+        /// <summary>
+        /// Ends the caller's results with a send's error; set where the results are made.
+        /// </summary>
+        internal Action<Exception> SendFailed { get; set; }
+
+        /// <summary>
+        /// Sends without waiting for the write; a send that fails, or cannot be sealed, ends the
+        /// caller's results with its error.
+        /// </summary>
+        protected void Send(Func<Task> send) => Observable.FromAsync(send).Subscribe(_ => { }, exception => SendFailed?.Invoke(exception));
 
         protected override Task Run()
         {

@@ -33,6 +33,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         {
             _hotObserver = Observable.Create<Unit>(obs =>
             {
+                SendFailed = obs.OnError;
                 // Disconnect completes the command; a disconnect error is passed on as the
                 // command's error.
                 var receiver = device.OnDisconnected.Take(1).Subscribe(_ => { }, obs.OnError, obs.OnCompleted);
@@ -72,12 +73,12 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
             if (IsFromFactory)
             {
                 Logger?.Debug("Sending enter DFU for factory");
-                device.SendDuoAsync("ru");
+                Send(() => device.SendDuoAsync("ru"));
             }
             else
             {
                 Logger?.Debug("Sending enter DFU");
-				device.SendDuoAsync(MessageSerializer.WrapAndSerialize(new EnterDfuMode()));
+				Send(() => device.SendDuoAsync(MessageSerializer.WrapAndSerialize(new EnterDfuMode())));
             }
             return _hotObserver;
         }

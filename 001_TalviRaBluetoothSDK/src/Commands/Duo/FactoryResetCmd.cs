@@ -19,6 +19,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         {
             _hotObservable = Observable.Create<Unit>(obs =>
             {
+                SendFailed = obs.OnError;
 
                 // The first disconnect completes the command, and a disconnect error fails it.
                 var receiver = device.OnDisconnected.Take(1).Subscribe(_ => { }, obs.OnError, obs.OnCompleted);
@@ -53,7 +54,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
             // Connect before sending so a response or disconnect that arrives quickly is still
             // observed.
             _hotObservable?.Connect();
-            device.SendDuoEncryptedAsync(new FactoryReset());
+            Send(() => device.SendDuoEncryptedAsync(new FactoryReset()));
             return _hotObservable;
         }
     }

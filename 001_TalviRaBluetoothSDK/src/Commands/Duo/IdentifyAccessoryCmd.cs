@@ -18,6 +18,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         {
             _hotObservable = Observable.Create<Unit>(obs =>
             {
+                SendFailed = obs.OnError;
                 return Disposable.Create(
                     device.ReceiveMessages(this)
                         .Subscribe(msg =>
@@ -43,7 +44,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         {
             // Connect before sending so the response cannot arrive unobserved.
             _hotObservable?.Connect();
-            device.SendDuoEncryptedAsync(new Identify());
+            Send(() => device.SendDuoEncryptedAsync(new Identify()));
             return _hotObservable;
         }
     }

@@ -53,7 +53,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                 Angle = _angle,
                 IsRelative = _isRelative,
             };
-            device.SendDuoEncryptedAsync(msg);
+            Send(() => device.SendDuoEncryptedAsync(msg));
             return _hotObservable;
         }
     }

@@ -30,6 +30,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
             _hotObservable = Observable.Create<T>(
             obs =>
             {
+                SendFailed = obs.OnError;
                 return Disposable.Create(
                     device.ReceiveMessages(this)
                         .Subscribe(msg =>
@@ -64,11 +65,11 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
             };
             if (_encrypt)
             {
-                device.SendDuoEncryptedAsync(msg);
+                Send(() => device.SendDuoEncryptedAsync(msg));
             }
             else
             {
-                device.SendDuoAsync(MessageSerializer.WrapAndSerialize(msg));
+                Send(() => device.SendDuoAsync(MessageSerializer.WrapAndSerialize(msg)));
             }
 
             return _hotObservable;

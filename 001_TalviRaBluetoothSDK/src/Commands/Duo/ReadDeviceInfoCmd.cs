@@ -67,7 +67,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                 Type = MessageType.DeviceInfo
             };
             // Sent unencrypted with no encryption option.
-            device.SendDuoAsync(MessageSerializer.WrapAndSerialize(msg));
+            Send(() => device.SendDuoAsync(MessageSerializer.WrapAndSerialize(msg)));
             return _observable;
         }
     }

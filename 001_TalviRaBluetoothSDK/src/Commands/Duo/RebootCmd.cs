@@ -19,6 +19,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         {
             _hotObservable = Observable.Create<Unit>(obs =>
             {
+                SendFailed = obs.OnError;
                 // The first disconnect ends the command, successfully or with the disconnect's
                 // error.
                 var receiver = device.OnDisconnected.Take(1).Subscribe(_ => { }, obs.OnError, obs.OnCompleted);
@@ -50,7 +51,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         {
             // Connect before sending so an early disconnect is caught.
             _hotObservable?.Connect();
-            device.SendDuoEncryptedAsync(new Reboot());
+            Send(() => device.SendDuoEncryptedAsync(new Reboot()));
             return _hotObservable;
         }
     }

@@ -19,6 +19,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         {
             _hotObservable = Observable.Create<bool>(obs =>
             {
+                SendFailed = obs.OnError;
                 return Disposable.Create(
                     device.ReceiveMessages(this)
                         .Subscribe(message =>
@@ -85,7 +86,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                 Code = ByteString.CopyFrom(_code)
             };
             // The extra argument 10 is passed to the send call unchanged.
-            device.SendDuoEncryptedAsync(msg, 10);
+            Send(() => device.SendDuoEncryptedAsync(msg, 10));
             return _hotObservable;
         }
     }

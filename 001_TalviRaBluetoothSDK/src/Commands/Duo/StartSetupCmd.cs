@@ -22,6 +22,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         {
             _hotObserver = Observable.Create<Unit>(obs =>
             {
+                SendFailed = obs.OnError;
                 // A missing key fails each subscription at once with an error and never listens
                 // for replies.
                 if (_publicKey == null)
@@ -78,7 +79,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
             {
                 PublicKey = ByteString.CopyFrom(_publicKey)
             };
-            device.SendDuoAsync(MessageSerializer.WrapAndSerialize(msg));
+            Send(() => device.SendDuoAsync(MessageSerializer.WrapAndSerialize(msg)));
             return _hotObserver;
         }
     }

@@ -15,13 +15,12 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
     {
         private IConnectableObservable<Unit> _hotObservable;
         private int _mode;
-        private Action<Exception> _sendFailed;
 
         public IObservable<Unit> Execute(IBluetoothDevice device)
         {
             _hotObservable = Observable.Create<Unit>(obs =>
             {
-                _sendFailed = obs.OnError;
+                SendFailed = obs.OnError;
                 return Disposable.Create(
                     device
                         .ReceiveMessages(this)
@@ -58,11 +57,10 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         {
             // Connect before sending so the response is not missed.
             _hotObservable?.Connect();
-            // A send that fails, or cannot be sealed, ends the results with its error.
-            Observable.FromAsync(() => device.SendDuoEncryptedAsync(new WiFiSetMode
+            Send(() => device.SendDuoEncryptedAsync(new WiFiSetMode
             {
                 Mode = _mode,
-            })).Subscribe(_ => { }, _sendFailed);
+            }));
             return _hotObservable;
         }
     }

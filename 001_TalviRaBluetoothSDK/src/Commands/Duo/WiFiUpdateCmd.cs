@@ -44,7 +44,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
             {
                 Url = _url?.ToString()
             };
-            device.SendDuoEncryptedAsync(msg);
+            Send(() => device.SendDuoEncryptedAsync(msg));
             return _observable;
         }
     }

@@ -49,7 +49,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
             if (!(_message is IMessage msg))
                 throw new Exception($"Message is not a valid type {_message.GetType().Name}. Must be an instance of {typeof(IMessage).Name}");
 
-            device.SendDuoEncryptedAsync(msg);
+            Send(() => device.SendDuoEncryptedAsync(msg));
 
             // This relies on Execute having run first; the queue only runs commands that Execute
             // enqueued.

@@ -26,6 +26,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
             // subscribers. It starts listening only when Run calls Connect.
             _hotObservable = Observable.Create<Unit>(obs =>
              {
+                 SendFailed = obs.OnError;
                  return Disposable.Create(device.ReceiveMessages(this).Subscribe(msg =>
                  {
                      if (msg is CommandResponse response)
@@ -56,7 +57,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
             _hotObservable?.Connect();
 
             // SetSettings must be called before queuing; _settings starts as null.
-            device.SendDuoEncryptedAsync(_settings);
+            Send(() => device.SendDuoEncryptedAsync(_settings));
 
             return _hotObservable!;
         }

@@ -26,8 +26,8 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         {
             _hotObservable = Observable.Create<Unit>(obs =>
              {
-                 // Non-success responses are ignored here. Only errors from the receive stream
-                 // itself reach subscribers.
+                 SendFailed = obs.OnError;
+                 // Other statuses are failed by ReceiveMessages' general handler.
                  return Disposable.Create(device.ReceiveMessages(this).Subscribe(msg =>
                  {
                      if (msg is CommandResponse response && 
@@ -73,7 +73,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                 UnsecureInstruction = _unsecureInstrution
             };
 
-            device.SendDuoEncryptedAsync(rawData);
+            Send(() => device.SendDuoEncryptedAsync(rawData));
 
             return _hotObservable!;
         }

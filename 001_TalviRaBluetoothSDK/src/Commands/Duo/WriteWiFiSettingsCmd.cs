@@ -14,13 +14,12 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
     {
         private IConnectableObservable<Unit> _hotObservable;
         private WiFiSettings _settings;
-        private Action<Exception> _sendFailed;
 
         public IObservable<Unit> Execute(IBluetoothDevice device)
         {
             _hotObservable = Observable.Create<Unit>(obs =>
             {
-                _sendFailed = obs.OnError;
+                SendFailed = obs.OnError;
                 return Disposable.Create(device.ReceiveMessages(this).CompleteOnSuccess(obs).Dispose);
             }).Publish();
 
@@ -42,8 +41,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         {
             // Connect before sending so the success response is observed.
             _hotObservable?.Connect();
-            // A send that fails, or cannot be sealed, ends the results with its error.
-            Observable.FromAsync(() => device.SendDuoEncryptedAsync(_settings)).Subscribe(_ => { }, _sendFailed);
+            Send(() => device.SendDuoEncryptedAsync(_settings));
             return _hotObservable;
         }
     }
