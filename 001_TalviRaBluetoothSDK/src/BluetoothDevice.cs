@@ -509,21 +509,9 @@ namespace TalviRa.BluetoothSDK
                 Message message;
                 try
                 {
-                    // A plain parse of the body comes first; only if that gives null is the whole
-                    // buffer decrypted with the session key and the lock's public key.
-                    try
-                    {
-                        message = MessageFactory.Parse(data.SubArray(4, -1));
-                    }
-                    // Sealed bytes whose first two name a message type read as an unknown
-                    // protocol; they are opened below.
-                    catch (Exception exception) when (exception.Message.StartsWith("Unsupported protocol"))
-                    {
-                        message = null;
-                    }
-
-                    // parse as encrypted instead
-                    message ??= MessageFactory.Parse(data, Session.AppPrivateKey, DeviceInfo?.PublicKey, _encryptor);
+                    // The envelope parse reads the body as plain first; only if that gives null is
+                    // the whole buffer decrypted with the session key and the lock's public key.
+                    message = MessageFactory.Parse(data, Session.AppPrivateKey, DeviceInfo?.PublicKey, _encryptor);
                 }
                 catch
                 {

@@ -27,16 +27,17 @@ namespace TalviRa.BluetoothSDK
         /// </summary>
         public static IObservable<T> EnqueueAndSubscribeForMessages<T>(this IBluetoothCommand command, IBluetoothDevice device, Action<Google.Protobuf.IMessage, IObserver<T>> onMessage, CommandPriority priority = CommandPriority.Low)
         {
+            var results = command as Commands.BluetoothCommand<T>;
             var observable = Observable.Create<T>(obs =>
                 {
-                    if (command is Commands.BluetoothCommand<T> sender) sender.SendFailed = obs.OnError;
+                    if (results != null) results.SendFailed = obs.OnError;
                     return device
                         .IfPropertyIsValueOrOnFirstChange(nameof(IBluetoothDevice.Peripheral), () => device.Peripheral != null)
                         .SelectMany(_ => device.ReceiveMessages(command))
                         .Subscribe(msg => onMessage(msg, obs), obs.OnError);
                 })
                 .Replay();
-            if (command is Commands.BluetoothCommand<T> results)
+            if (results != null)
             {
                 results.Results = observable;
             }

@@ -71,21 +71,14 @@ namespace TalviRa.BluetoothSDK
                             // dropped. A payload under 4 bytes makes ToUInt16 throw, which the
                             // general catch reports.
                             if (MessageFactory.IsForServer((Messages.Enumerations.KeyID)BitConverter.ToUInt16(bytes, 2))) { return; }
-                            // Skipping the 4-byte header yields the plain message body; a null
-                            // result means it did not parse as plaintext.
-                            Message message = null;
-                            // Sealed bytes whose first two name a message type read as an unknown
-                            // protocol; they are opened below.
-                            try { message = MessageFactory.Parse(bytes.Skip(4).ToArray()); }
-                            catch (Exception ex) when (ex.Message.Contains("Unsupported protocol") && device.DeviceInfo != null) { }
-                            // Maybe this is encrypted?
-                            if (message is null && device.DeviceInfo != null)
-                            {
-                                // The decrypt attempt uses the whole payload including the header.
-                                message = MessageFactory.Parse(bytes,
+                            // Skipping the 4-byte header yields the plain message body. With the
+                            // lock's info the envelope parse reads that as plain first and else
+                            // decrypts the whole payload including the header.
+                            var message = device.DeviceInfo == null
+                                ? MessageFactory.Parse(bytes.Skip(4).ToArray())
+                                : MessageFactory.Parse(bytes,
                                     device.Session.AppPrivateKey, device.DeviceInfo.PublicKey,
                                     BluetoothService.Resolve<IEncryptor>());
-                            }
 
                             if (message is null)
                             {
