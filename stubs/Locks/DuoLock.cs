@@ -15,7 +15,7 @@ namespace TalviRa.Locks
 {
     public class DuoLock : SimulatedLock
     {
-        // The UUIDs of 001_TalviRaBluetoothSDK DeviceServiceExtensions/DeviceCharacteristicExtensions
+        // The UUIDs of TalviRa.BluetoothSDK DeviceServiceExtensions/DeviceCharacteristicExtensions
         // (NordicUart, NordicUartRX written by the app, NordicUartTX notifying).
         private static readonly Guid UartService = Guid.Parse("6E400001-B5A3-F393-E0A9-E50E24DCCA9E");
         private static readonly Guid UartRx = Guid.Parse("6E400002-B5A3-F393-E0A9-E50E24DCCA9E");

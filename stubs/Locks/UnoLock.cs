@@ -14,7 +14,7 @@ namespace TalviRa.Locks
 {
     public class UnoLock : SimulatedLock
     {
-        // The UUIDs of 001_TalviRaBluetoothSDK DeviceServiceExtensions/DeviceCharacteristicExtensions
+        // The UUIDs of TalviRa.BluetoothSDK DeviceServiceExtensions/DeviceCharacteristicExtensions
         // (Send/Receive service and characteristics, SendHomeKit with HomeKitReceive/HomeKitSend).
         private static readonly Guid MessageService = Guid.Parse("0000fe3f-0000-1000-8000-00805f9b34fb");
         private static readonly Guid SendCharacteristic = Guid.Parse("00000002-0000-1000-8000-00805f9b34fb");
