@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using TalviRa.Crypto;
-using TalviRa.Protocol;
 using Google.Protobuf;
 using static System.BitConverter;
 
@@ -52,9 +51,7 @@ namespace TalviRa.Protocol
             {
                 if (secretKey == null) throw new ArgumentNullException(nameof(secretKey));
                 if (publicKey == null) throw new ArgumentNullException(nameof(publicKey));
-                var msg = Encryptor.DecryptBox(secretKey, publicKey, new CryptoBox(envelope.Telegram.ToByteArray(),
-                    envelope.Mac.ToByteArray(), envelope.Nonce.ToByteArray(), GetBytes(envelope.PublicKeyId)));
-                return Telegram.Parser.ParseFrom(msg);
+                return Telegram.Parser.ParseFrom(Encryptor.DecryptBox(secretKey, publicKey, envelope.ToCryptoBox()));
             }
             return Telegram.Parser.ParseFrom(envelope.Telegram);
         }

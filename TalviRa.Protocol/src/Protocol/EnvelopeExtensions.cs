@@ -3,7 +3,7 @@ using Google.Protobuf;
 
 namespace TalviRa.Protocol;
 
-internal static class Utils
+internal static class EnvelopeExtensions
 {
     public static CryptoBox ToCryptoBox(this Envelope envelope) => new(envelope.Telegram.ToByteArray(),
         envelope.Mac.ToByteArray(), envelope.Nonce.ToByteArray(), System.BitConverter.GetBytes(envelope.PublicKeyId));
