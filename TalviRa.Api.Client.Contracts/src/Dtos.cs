@@ -1,6 +1,6 @@
 namespace TalviRa.Api.Client.Contracts
 {
-    // The DTOs that ApiClients.cs and Contracts.2.cs name; no caller reads a member of them.
+    // The DTOs that ApiClients.cs and OrganizationApiClients.cs name; no caller reads a member of them.
     public partial class AccessMatrixDto { }
     public partial class AccessIdDto { }
     public partial class HistoryResponseDto { }
