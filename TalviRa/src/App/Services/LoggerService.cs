@@ -18,7 +18,7 @@ namespace TalviRa.App.Services
     /// </summary>
     public class LoggerService : ILogger, Microsoft.Extensions.Logging.ILogger
     {
-        public const string SerialLogTemplate = "[{Level}] {Message:l} {Exception:l}";
+        public const string SerilogTemplate = "[{Level}] {Message:l} {Exception:l}";
         /// <summary>
         /// 5 MB per file; with five retained files, disk use stays near 25 MB.
         /// </summary>
