@@ -20,11 +20,11 @@ namespace TalviRa.Crypto
             // The 16-byte Poly1305 tag is the tail of the libsodium output; for a 10-byte message
             // the output is 26 bytes, split 10 + 16.
             var length = cipher.Length - MAC_LENGTH;
-            var first = cipher[0..length];
-            var second = cipher[length..];
+            var encrypted = cipher[0..length];
+            var mac = cipher[length..];
             // AdditionalData is not kept in the returned box, so it must be supplied again before
             // DecryptBox.
-            return (first, second, nonce);
+            return (encrypted, mac, nonce);
         }
         public byte[] Encrypt(byte[] secretKey, byte[] publicKey, byte[] message, byte[] nonce = null, byte[] additionalData = null) => EncryptBox(secretKey, publicKey, message, nonce, additionalData).Serialize();
 
@@ -32,7 +32,7 @@ namespace TalviRa.Crypto
         /// Expects the Serialize layout: a 12-byte nonce first, then ciphertext and tag; shorter
         /// input throws on the range.
         /// </summary>
-        public byte[] Decrypt(byte[] secretKey, byte[] publicKey, byte[] cipher, byte[] additonalData = null) => Decrypt(secretKey, publicKey, cipher[NONCE_LENGTH..], cipher[0..NONCE_LENGTH], additonalData);
+        public byte[] Decrypt(byte[] secretKey, byte[] publicKey, byte[] cipher, byte[] additionalData = null) => Decrypt(secretKey, publicKey, cipher[NONCE_LENGTH..], cipher[0..NONCE_LENGTH], additionalData);
 
         /// <summary>
         /// The tag is appended again because libsodium expects ciphertext and tag as one buffer.
