@@ -19,14 +19,14 @@ namespace TalviRa.Messages
         /// </summary>
         public static Message Parse(byte[] data)
         {
-            var (messageType, protocolVersion, publicMessage) = ParseHeader(data);
+            var (messageType, protocolVersion, protocolAndBody) = ParseHeader(data);
 
             // Checked before the protocol is parsed, so unknown types never reach ParseProtocol
             // and never throw for their version.
             if (!Enum.IsDefined(typeof(MessageType), messageType))
                 return null;
 
-            var (protocol, body) = ParseProtocol(protocolVersion, publicMessage);
+            var (protocol, body) = ParseProtocol(protocolVersion, protocolAndBody);
 
             Message message = messageType switch
             {
@@ -210,8 +210,8 @@ namespace TalviRa.Messages
         
         public static (MessageType messageType, IProtocol protocol, byte[] body) ParseHeaderAndProtocol(byte[] data)
         {
-            var (messageType, protocolVersion, messageAndBody) = ParseHeader(data);
-            var (protocol, body) = ParseProtocol(protocolVersion, messageAndBody);
+            var (messageType, protocolVersion, protocolAndBody) = ParseHeader(data);
+            var (protocol, body) = ParseProtocol(protocolVersion, protocolAndBody);
 
             return (messageType, protocol, body);
         }

@@ -45,9 +45,9 @@ namespace TalviRa.Messages
             var sequence = BitConverter.ToUInt16(data, 6);
             // The status is cast without checking, so an unknown value becomes an undefined
             // CommandResponseStatus rather than failing.
-            var message = (CommandResponseStatus) BitConverter.ToUInt16(data, 8);
+            var status = (CommandResponseStatus) BitConverter.ToUInt16(data, 8);
 
-            return new CommandResponseMessage(protocol, messageType, timestamp, sequence, message);
+            return new CommandResponseMessage(protocol, messageType, timestamp, sequence, status);
         }
 
         public override string ToString()
