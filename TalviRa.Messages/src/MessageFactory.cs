@@ -231,11 +231,9 @@ namespace TalviRa.Messages
             switch ((ProtocolVersion)protocolVersion)
             {
                 case ProtocolVersion.V1:
-                    var (v1, v1Body) = ProtocolV1.Parse(protocolAndBodyData);
-                    return (v1, v1Body);
+                    return ProtocolV1.Parse(protocolAndBodyData);
                 case ProtocolVersion.V2:
-                    var (v2, v2Body) = ProtocolV2.Parse(protocolAndBodyData);
-                    return (v2, v2Body);
+                    return ProtocolV2.Parse(protocolAndBodyData);
                 default:
                     // Any version other than V1 or V2 throws, so callers of Parse must be ready
                     // for an exception as well as null.

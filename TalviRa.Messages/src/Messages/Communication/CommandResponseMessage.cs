@@ -41,7 +41,7 @@ namespace TalviRa.Messages
         {
             // Assumes its a valid message type
             var messageType = data.ParseBluetoothMessageType();
-            var timestamp = Extensions.Timing.FromLockG2Time(BitConverter.ToUInt32(data, 2));
+            var timestamp = Timing.FromLockG2Time(BitConverter.ToUInt32(data, 2));
             var sequence = BitConverter.ToUInt16(data, 6);
             // The status is cast without checking, so an unknown value becomes an undefined
             // CommandResponseStatus rather than failing.

@@ -72,7 +72,7 @@ namespace TalviRa.Messages
                 publicKey,
                 uuid,
                 batteryCharge,
-                Extensions.Timing.FromLockG2Time(timestampSeconds),
+                Timing.FromLockG2Time(timestampSeconds),
                 0
             );
 
