@@ -28,9 +28,8 @@ namespace TalviRa.Messages
         public static SetupResponseMessage Parse(IProtocol protocol, byte[] data)
         {
             // Only the first 32 bytes are read as the lock's public key; any later bytes are
-            // ignored. SubArray and its handling of shorter input are not shown here.
-            byte[] pub = data.SubArray(0, 32);
-            return new SetupResponseMessage(protocol, pub);
+            // ignored.
+            return new SetupResponseMessage(protocol, data.SubArray(0, Encryptor.KeyLength));
         }
         
         public override string ToString()

@@ -38,7 +38,7 @@ namespace TalviRa.Messages
             return new WiFiEnvelope(
                 firmwareVersion:BitConverter.ToUInt32(decryptedRequestBody, 0),
                 nordicSerial:    decryptedRequestBody.Skip(4).Take(8).ToArray(),
-                lockPublicKey:   decryptedRequestBody.Skip(12).Take(32).ToArray(),
+                lockPublicKey:   decryptedRequestBody.Skip(12).Take(Encryptor.KeyLength).ToArray(),
                 payloadLength:   BitConverter.ToUInt16(decryptedRequestBody, 44),
                 transmissionNumber:   BitConverter.ToUInt16(decryptedRequestBody, 46),
                 messageLength: messageLength,

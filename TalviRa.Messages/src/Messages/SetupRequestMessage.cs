@@ -18,7 +18,7 @@ namespace TalviRa.Messages
         /// </summary>
         public static SetupRequestMessage Parse(IProtocol protocol, byte[] data)
         {
-            return new SetupRequestMessage(protocol, data.SubArray(0, 32));
+            return new SetupRequestMessage(protocol, data.SubArray(0, Encryptor.KeyLength));
         }
 
         public override string ToString()

@@ -33,8 +33,8 @@ namespace TalviRa.Messages
         public static BasicInfoResponseMessage Parse(IProtocol protocol, byte[] data)
         {
             int offset = 0;
-            var publicKey = data.SubArray(offset, 32);
-            offset += 32;
+            var publicKey = data.SubArray(offset, Encryptor.KeyLength);
+            offset += Encryptor.KeyLength;
             var softDeviceVersion = BitConverter.ToUInt32(data, offset);
             offset += 4;
             var appVersion = BitConverter.ToUInt32(data, offset);
