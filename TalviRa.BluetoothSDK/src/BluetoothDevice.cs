@@ -68,7 +68,7 @@ namespace TalviRa.BluetoothSDK
 
             // A DeviceInfo is created at once only for this device type. Otherwise it stays null
             // until assigned, and encrypted sends throw until then.
-            if (AdvertisementData.DeviceType == (FridayDeviceType)32)
+            if (AdvertisementData.DeviceType == FridayDeviceType.Duo)
             {
                 DeviceInfo = new LockDuoInfo();
             }
@@ -495,8 +495,7 @@ namespace TalviRa.BluetoothSDK
         internal Message ParseMessage(byte[] data)
         {
             // Bytes 2 and 3 carry the key ID; the message body starts after this 4-byte header.
-            var keyValue = BitConverter.ToUInt16(data, 2);
-            var keyID = (KeyID)keyValue;
+            var keyID = (KeyID)BitConverter.ToUInt16(data, 2);
 
             // Messages addressed with the server key are not for this app and give null.
             if (MessageFactory.IsForServer(keyID))

@@ -242,7 +242,7 @@ namespace TalviRa.BluetoothSDK
                     });
                     // Disconnect after unhandled errors
                     _device.Disconnect();
-                    command?.Fail(args);
+                    command.Fail(args);
                     Clear();
                     break;
             }
@@ -268,9 +268,9 @@ namespace TalviRa.BluetoothSDK
                     break;
 
                 default:
-                    if (sender is IBluetoothCommand)
+                    if (sender is IBluetoothCommand failedCommand)
                     {
-                        _commandQueue.Remove(sender as IBluetoothCommand);
+                        _commandQueue.Remove(failedCommand);
                     }
                     break;
             }

@@ -116,7 +116,7 @@ namespace TalviRa.BluetoothSDK
                     {
                         // Only a V1 header carries the device's clock; without one, the session
                         // time and drift stay as they were.
-                        var timestamp = ((response as Message)?.Header.Protocol as ProtocolV1)?.Timestamp;
+                        var timestamp = (response.Header.Protocol as ProtocolV1)?.Timestamp;
                         if (timestamp != null)
                         {
                             device.Session.Timestamp = timestamp.Value;
@@ -142,7 +142,7 @@ namespace TalviRa.BluetoothSDK
                             { AnalyticsKey.MessageStatus, response.Status },
                             { AnalyticsKey.AppLastSequence, device.Session.Sequence },
                             { AnalyticsKey.DeviceLastSequence, response.SequenceRespondedTo },
-                            { AnalyticsKey.MessageSequence, ((response as Message)?.Header.Protocol as ProtocolV1)?.Sequence },
+                            { AnalyticsKey.MessageSequence, (response.Header.Protocol as ProtocolV1)?.Sequence },
                         });
                     }
                     break;

@@ -136,7 +136,7 @@ namespace TalviRa.BluetoothSDK
         }
 
         public static Task<bool> SendMessageAsync(this IBluetoothDevice device, IMessage message)
-            => device.SendEnvelopeAsync(new Envelope((Messages.Enumerations.KeyID)(ushort)device.Session.KeyId, message));
+            => device.SendEnvelopeAsync(new Envelope((Messages.Enumerations.KeyID)device.Session.KeyId, message));
         
         public static Task<bool> SendEnvelopeAsync(this IBluetoothDevice device, IEnvelope envelope)
             => device.SendUnoAsync(envelope.ToBytes(), DeviceService.UnoMessageService, DeviceCharacteristic.Send);
@@ -158,7 +158,7 @@ namespace TalviRa.BluetoothSDK
                 });
             }
             
-            var envelope = new Envelope((Messages.Enumerations.KeyID)(ushort)device.Session.KeyId, message);
+            var envelope = new Envelope((Messages.Enumerations.KeyID)device.Session.KeyId, message);
 
             var bytes = envelope.ToEncryptedBytes(_encryptor,
                 device.Session.AppPrivateKey,

@@ -91,9 +91,8 @@ namespace TalviRa.BluetoothSDK.Models
 
 		public override bool Equals(object obj)
 		{
-			if (obj is AdvertisementData)
+			if (obj is AdvertisementData other)
 			{
-				var other = (AdvertisementData)obj;
 				return Equals(other);
 			}
 			return false;
