@@ -86,7 +86,7 @@ namespace TalviRa.BluetoothSDK
                 Interval = DisapearAfterInterval
             };
 
-            _lastSeenTimer.Elapsed += ScanTimer_Elapsed;
+            _lastSeenTimer.Elapsed += LastSeenTimer_Elapsed;
         }
 
         public event EventHandler<EnvelopeReceivedEventArgs> OnDataReceived;
@@ -617,7 +617,7 @@ namespace TalviRa.BluetoothSDK
             Peripheral = null;
         }
 
-        private void ScanTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+        private void LastSeenTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             // This runs on a thread-pool thread, so the IsReachable change notification is raised
             // from there.

@@ -183,13 +183,13 @@ namespace TalviRa.BluetoothSDK
                 return;
             }
 
-            // Despite its name, remove does not take the command out of the queue. The command
-            // stays at the head and is executed again after the recovery below.
-            var remove = false;
+            // A retried command is not taken out of the queue. It stays at the head and is
+            // executed again after the recovery below.
+            var retry = false;
             switch (args.Status)
             {
                 case CommandResponseStatus.LocalTimeUnsynced:
-                    remove = true;
+                    retry = true;
                     var timestamp = (args.CommandResponse.Header.Protocol as Messages.Protocols.ProtocolV1)?.Timestamp;
                     if(timestamp.HasValue)
                     {
@@ -211,7 +211,7 @@ namespace TalviRa.BluetoothSDK
 
                 // Only recorded for analytics before the same command is retried.
                 case CommandResponseStatus.SequenceTooLow:
-                    remove = true;
+                    retry = true;
 					_logger.TrackEvent(TalviRa.Abstractions.AnalyticsEvent.SequenceTooLow, new Dictionary<TalviRa.Abstractions.AnalyticsKey, object>
                     {
                         { TalviRa.Abstractions.AnalyticsKey.ManufacturerId, _device.ManufacturerID },
@@ -223,7 +223,7 @@ namespace TalviRa.BluetoothSDK
 					break;
 
                 case CommandResponseStatus.MissingChallenge:
-                    remove = true;
+                    retry = true;
                     // The challenge request goes in as First so it runs before the retried
                     // command. It is not added again if one is already at the head.
                     if (!(_commandQueue.Peek() is RequestChallengeCommand))
@@ -249,7 +249,7 @@ namespace TalviRa.BluetoothSDK
 
             // Resetting the flag lets ExecuteNextCommand proceed instead of returning early, and
             // it then runs whatever is at the queue head.
-            if (remove)
+            if (retry)
             {
                 IsExecuting = false;
                 ExecuteNextCommand();

@@ -70,7 +70,7 @@ namespace TalviRa.BluetoothSDK
         /// Syncs the session's sequence, challenge and timestamp with each received message, then
         /// handles the response status.
         /// </summary>
-        public static void GeneralUnoHandler(this IBluetoothCommand command, Messages.Abstractions.IMessage message, IBluetoothDevice device, IObserver<Messages.Abstractions.IMessage> observable)
+        public static void GeneralUnoHandler(this IBluetoothCommand command, Messages.Abstractions.IMessage message, IBluetoothDevice device, IObserver<Messages.Abstractions.IMessage> observer)
         {
             // The protocol header is applied first, so an Ok response below then overrides the
             // sequence with its own value.
@@ -110,7 +110,7 @@ namespace TalviRa.BluetoothSDK
                     }
                     else if (response.Status == Messages.Enumerations.CommandResponseStatus.UserNotAuthorized)
                     {
-                        observable.OnError(new UnauthorizedAccessException());
+                        observer.OnError(new UnauthorizedAccessException());
                     }
                     else if (response.Status == Messages.Enumerations.CommandResponseStatus.TimestampMismatch)
                     {

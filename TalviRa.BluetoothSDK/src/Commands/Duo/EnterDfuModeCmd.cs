@@ -19,7 +19,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         /// Published so that subscriptions made before the command runs share one receiver, which
         /// is only connected in Run.
         /// </summary>
-        private IConnectableObservable<Unit> _hotObserver;
+        private IConnectableObservable<Unit> _hotObservable;
 
         public bool IsFromFactory { get; private set; }
 
@@ -31,7 +31,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
 
         public IObservable<Unit> Execute(IBluetoothDevice device)
         {
-            _hotObserver = Observable.Create<Unit>(obs =>
+            _hotObservable = Observable.Create<Unit>(obs =>
             {
                 SendFailed = obs.OnError;
                 // Disconnect completes the command; a disconnect error is passed on as the
@@ -60,13 +60,13 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
             // Enqueued after the hot observable is built so Run always finds it ready to connect.
             device.EnqueueCommand(this);
 
-            return _hotObserver;
+            return _hotObservable;
         }
 
         protected override IObservable<Unit> Run(IBluetoothDevice device)
         {
             // Connect before sending so a quick response or disconnect is not missed.
-            _hotObserver?.Connect();
+            _hotObservable?.Connect();
 
             // The factory path sends a raw unwrapped payload, not a serialized EnterDfuMode
             // message.
@@ -80,7 +80,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                 Logger?.Debug("Sending enter DFU");
 				Send(() => device.SendDuoAsync(MessageSerializer.WrapAndSerialize(new EnterDfuMode())));
             }
-            return _hotObserver;
+            return _hotObservable;
         }
     }
 }

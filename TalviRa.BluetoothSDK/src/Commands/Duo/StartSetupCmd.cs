@@ -15,12 +15,12 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
     /// </summary>
     internal class StartSetupCmd : BluetoothCommand<Unit>, IStartSetupCmd
     {
-        private IConnectableObservable<Unit> _hotObserver;
+        private IConnectableObservable<Unit> _hotObservable;
         private byte[] _publicKey;
 
         public IObservable<Unit> Execute(IBluetoothDevice device)
         {
-            _hotObserver = Observable.Create<Unit>(obs =>
+            _hotObservable = Observable.Create<Unit>(obs =>
             {
                 SendFailed = obs.OnError;
                 // A missing key fails each subscription at once with an error and never listens
@@ -53,7 +53,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
 
             device.EnqueueCommand(this, CommandPriority.High);
 
-            return _hotObserver;
+            return _hotObservable;
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
 
         protected override IObservable<Unit> Run(IBluetoothDevice device)
         {
-            _hotObserver?.Connect();
+            _hotObservable?.Connect();
 
             // CopyFrom throws if _publicKey is null, because Run does not check it.
             var msg = new StartSetup
@@ -80,7 +80,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                 PublicKey = ByteString.CopyFrom(_publicKey)
             };
             Send(() => device.SendDuoAsync(MessageSerializer.WrapAndSerialize(msg)));
-            return _hotObserver;
+            return _hotObservable;
         }
     }
 }
