@@ -27,7 +27,7 @@ namespace TalviRa.BluetoothSDK
 {
     public class BluetoothDevice : IBluetoothDevice, INotifyPropertyChanged, IEquatable<BluetoothDevice>, IDisposable
     {
-        private const double DisapearAfterInterval = 30 * 1000; //in milliseconds
+        private const double DisappearAfterInterval = 30 * 1000; //in milliseconds
         private const double MaxTimeDriftSeconds = 60;
 
         private readonly ILogger _logger;
@@ -83,7 +83,7 @@ namespace TalviRa.BluetoothSDK
             {
                 Enabled = true,
                 AutoReset = false,
-                Interval = DisapearAfterInterval
+                Interval = DisappearAfterInterval
             };
 
             _lastSeenTimer.Elapsed += LastSeenTimer_Elapsed;
@@ -156,7 +156,7 @@ namespace TalviRa.BluetoothSDK
             get => _advertisementData;
             set
             {
-                var oldAdvertismentData = AdvertisementData;
+                var oldAdvertisementData = AdvertisementData;
                 _advertisementData = value;
                 if (IsInSetupMode != value.HasFlag(AdvertisementFlag.SetupAllowed))
                 {
@@ -166,7 +166,7 @@ namespace TalviRa.BluetoothSDK
                 // The event fires only outside setup mode and only when the advertised State
                 // differs from the previous value. IsInSetupMode is updated first so the new flag
                 // applies.
-                if (!IsInSetupMode && oldAdvertismentData.State != value.State)
+                if (!IsInSetupMode && oldAdvertisementData.State != value.State)
                 {
                     OnAdvertismentDataChanged?.Invoke(this, new EventArgs());
                 }

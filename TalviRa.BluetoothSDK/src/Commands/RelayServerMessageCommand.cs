@@ -10,7 +10,7 @@ namespace TalviRa.BluetoothSDK.Commands
     public class RelayServerMessageCommand : BluetoothCommand
     {
         private readonly IMessageRelay _messageRelay;
-        private readonly Func<Task<byte[]>> _retreiveData;
+        private readonly Func<Task<byte[]>> _retrieveData;
         private readonly byte[] _data;
         private bool _didSend;
 
@@ -20,10 +20,10 @@ namespace TalviRa.BluetoothSDK.Commands
             _data = data;
         }
 
-        public RelayServerMessageCommand(IMessageRelay messageRelay, Func<Task<byte[]>> retreiveData)
+        public RelayServerMessageCommand(IMessageRelay messageRelay, Func<Task<byte[]>> retrieveData)
         {
             _messageRelay = messageRelay;
-            _retreiveData = retreiveData;
+            _retrieveData = retrieveData;
         }
 
         public event EventHandler<EnvelopeReceivedEventArgs> DataReceived;
@@ -39,7 +39,7 @@ namespace TalviRa.BluetoothSDK.Commands
 
             // A fixed byte array takes precedence over the retrieval callback; the callback is
             // only awaited when no array was given.
-            var data = _data ?? (_retreiveData != null ? await _retreiveData.Invoke() : null);
+            var data = _data ?? (_retrieveData != null ? await _retrieveData.Invoke() : null);
             if (data != null)
             {
                 // The sent flag is only set when the device reports success, so a failed send can

@@ -14,9 +14,9 @@ namespace TalviRa.BluetoothSDK.Models
 	/// </summary>
 	public struct AdvertisementData : IEquatable<AdvertisementData>
 	{
-		public AdvertisementData(ushort comapanyIdentifier, string manufacturerId)
+		public AdvertisementData(ushort companyIdentifier, string manufacturerId)
 		{
-			CompanyIdentifier = comapanyIdentifier;
+			CompanyIdentifier = companyIdentifier;
 			ManufacturerId = manufacturerId.ToBytes();
 			Flag = AdvertisementFlag.NoFlag;
 			State = 0;

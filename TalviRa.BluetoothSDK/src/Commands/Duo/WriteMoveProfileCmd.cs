@@ -20,7 +20,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
         IConnectableObservable<Unit>? _hotObservable;
 
         MoveInstruction _secureInstruction;
-        MoveInstruction _unsecureInstrution;
+        MoveInstruction _unsecureInstruction;
 
         public IObservable<Unit> Execute(IBluetoothDevice device)
         {
@@ -56,7 +56,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
                     break;
 
                 case LockState.Unsecure:
-                    _unsecureInstrution = instruction;
+                    _unsecureInstruction = instruction;
                     break;
             }
             return this;
@@ -70,7 +70,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
             var rawData = new MoveProfile
             {
                 SecureInstruction = _secureInstruction,
-                UnsecureInstruction = _unsecureInstrution
+                UnsecureInstruction = _unsecureInstruction
             };
 
             Send(() => device.SendDuoEncryptedAsync(rawData));
