@@ -3,7 +3,7 @@ namespace TalviRa.BluetoothSDK
     public enum CommandPriority
     {
         /// <summary>
-        /// Raw Duo commands in these files are all queued at Low.
+        /// The raw Duo commands are all queued at Low.
         /// </summary>
         Low,
         Medium,

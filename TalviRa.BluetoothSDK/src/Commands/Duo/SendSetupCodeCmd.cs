@@ -85,7 +85,7 @@ namespace TalviRa.BluetoothSDK.Commands.Duo
             {
                 Code = ByteString.CopyFrom(_code)
             };
-            // The extra argument 10 is passed to the send call unchanged.
+            // Sent under public key id 10 instead of the session's key id.
             Send(() => device.SendDuoEncryptedAsync(msg, 10));
             return _hotObservable;
         }
