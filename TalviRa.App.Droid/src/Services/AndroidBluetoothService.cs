@@ -180,7 +180,7 @@ namespace TalviRa.App.Droid.Services
                         _peripherals[result.Device.Address] = peripheral;
                     }
 
-                    _service.ScanSubject.OnNext(new ScanResult(peripheral, result.Rssi, new AndroidAdvertismentData(result)));
+                    _service.ScanSubject.OnNext(new ScanResult(peripheral, result.Rssi, new AndroidAdvertisementData(result)));
                 });
             }
 

@@ -7,11 +7,11 @@ namespace TalviRa.App.Droid.Services.Bluetooth
     /// <summary>
     /// Only ManufacturerData is available. Every other member throws when read.
     /// </summary>
-    class AndroidAdvertismentData : IAdvertisementData
+    class AndroidAdvertisementData : IAdvertisementData
     {
         private readonly Lazy<ManufacturerData> _manufacturerData;
 
-        public AndroidAdvertismentData(Android.Bluetooth.LE.ScanResult scanResult)
+        public AndroidAdvertisementData(Android.Bluetooth.LE.ScanResult scanResult)
         {
             _manufacturerData = new Lazy<ManufacturerData>(() =>
             {
