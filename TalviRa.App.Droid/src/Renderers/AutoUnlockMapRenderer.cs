@@ -24,7 +24,7 @@ namespace TalviRa.App.Droid.Renderers
     {
         AutoUnlockMap _map;
         readonly List<Circle> _circles = new List<Circle>();
-        readonly List<Marker> _makers = new List<Marker>();
+        readonly List<Marker> _markers = new List<Marker>();
 
         public AutoUnlockMapRenderer(Context context) : base(context)
         {
@@ -61,7 +61,7 @@ namespace TalviRa.App.Droid.Renderers
         /// <summary>
         /// Exact comparison, so a center that moves by any amount counts as a new position.
         /// </summary>
-        private static bool IsSamePostion(LatLng p1, Location p2)
+        private static bool IsSamePosition(LatLng p1, Location p2)
         {
             return p1.Latitude == p2.Latitude && p1.Longitude == p2.Longitude;
         }
@@ -91,12 +91,12 @@ namespace TalviRa.App.Droid.Renderers
             {
                 // Pins are matched by title, so the region's PinLabel identifies which pin to
                 // update.
-                var marker = _makers.FirstOrDefault(m => m.Title == region.PinLabel);
+                var marker = _markers.FirstOrDefault(m => m.Title == region.PinLabel);
                 if (marker is not null)
                 {
-                    if (!IsSamePostion(marker.Position, region.Center))
+                    if (!IsSamePosition(marker.Position, region.Center))
                     {
-                        _makers.Remove(marker);
+                        _markers.Remove(marker);
                         marker.Remove();
                         RemoveRegion();
                         DrawPin(region);
@@ -104,7 +104,7 @@ namespace TalviRa.App.Droid.Renderers
                     }
                     else
                     {
-                        var circle = _circles.FirstOrDefault(c => IsSamePostion(c.Center, region.Center));
+                        var circle = _circles.FirstOrDefault(c => IsSamePosition(c.Center, region.Center));
                         circle.Radius = region.Radius;
                     }
 
@@ -112,8 +112,8 @@ namespace TalviRa.App.Droid.Renderers
                 }
 
                 // A new label replaces the pin drawn before, so one pin is kept.
-                _makers.ForEach(m => m.Remove());
-                _makers.Clear();
+                _markers.ForEach(m => m.Remove());
+                _markers.Clear();
                 RemoveRegion();
                 DrawPin(region);
                 DrawRegion(region);
@@ -160,7 +160,7 @@ namespace TalviRa.App.Droid.Renderers
 
             var marker = NativeMap.AddMarker(markerOptions);
 
-            _makers.Add(marker);
+            _markers.Add(marker);
         }
     }
 }
