@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using IShinyGeofenceService = TalviRa.App.Abstractions.IGeofenceService;
 
 namespace TalviRa.App.Droid
 {
@@ -15,7 +14,7 @@ namespace TalviRa.App.Droid
     /// Implements both the app-facing geofence interface and Shiny's delegate, so one instance both
     /// starts monitoring and reports transitions.
     /// </summary>
-    public class GeofenceService : IShinyGeofenceService, IGeofenceDelegate
+    public class GeofenceService : IGeofenceService, IGeofenceDelegate
     {
         readonly ILogger _logger;
         readonly IGeofenceManager _geofenceManager;
