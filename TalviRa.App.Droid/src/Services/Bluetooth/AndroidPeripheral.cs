@@ -50,7 +50,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
                 : ToDeviceId(this.Native.Address);
 
             this.Callbacks.ConnectionStateChanged.Subscribe(this.HandleConnectionStateChange);
-            this.Callbacks.MtuChanged.Subscribe(x => this.MtuSize = x.Item2);
+            this.Callbacks.MtuChanged.Subscribe(x => this.MtuSize = x.mtu);
             this._connectionSubject.Subscribe(state => Status = state);
         }
 
@@ -120,7 +120,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
                         {
                             // A null GATT or service list completes the stream with no services
                             // instead of failing.
-                            var services = x.Item1?.Services ?? Array.Empty<BluetoothGattService>();
+                            var services = x.gatt?.Services ?? Array.Empty<BluetoothGattService>();
                             foreach (var service in services)
                                 _servicesSubject.OnNext(new AndroidGattService(this, service));
 
@@ -165,10 +165,10 @@ namespace TalviRa.App.Droid.Services.Bluetooth
                     .Take(1)
                     .Subscribe(x =>
                     {
-                        if (x.Item3 == GattStatus.Success)
+                        if (x.status == GattStatus.Success)
                         {
                             source.TrySetResult(Unit.Default);
-                            obs.Respond(x.Item2);
+                            obs.Respond(x.mtu);
                         }
                         else
                         {
@@ -194,7 +194,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
 
         public IObservable<int> WhenMtuChanged() => this.Callbacks
             .MtuChanged
-            .Select(x => x.Item2);
+            .Select(x => x.mtu);
 
 
         internal void WriteDescriptor(BluetoothGattDescriptor descriptor, byte[] data)
@@ -204,7 +204,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
                 this
                     .Callbacks
                     .WroteDescriptor
-                    .Where(x => x.Item2?.Uuid == descriptor.Uuid)
+                    .Where(x => x.descriptor?.Uuid == descriptor.Uuid)
                     .Take(1)
                     .Subscribe(x =>
                     {
@@ -213,10 +213,10 @@ namespace TalviRa.App.Droid.Services.Bluetooth
                         if (source.Task.IsCompleted)
                             return;
 
-                        if (x.Item3 == GattStatus.Success)
+                        if (x.status == GattStatus.Success)
                             source.TrySetResult(Unit.Default);
                         else
-                            source.TrySetException(new BleException($"Failed to write descriptor {x.Item3}"));
+                            source.TrySetException(new BleException($"Failed to write descriptor {x.status}"));
                     });
 
                 descriptor.SetValue(data);
@@ -236,17 +236,17 @@ namespace TalviRa.App.Droid.Services.Bluetooth
                 this
                     .Callbacks
                     .WroteCharacteristic
-                    .Where(x => x.Item2?.Uuid == characteristic.Uuid)
+                    .Where(x => x.characteristic?.Uuid == characteristic.Uuid)
                     .Take(1)
                     .Subscribe(x =>
                     {
                         if (source.Task.IsCompleted)
                             return;
 
-                        if (x.Item3 == GattStatus.Success)
+                        if (x.status == GattStatus.Success)
                             source.TrySetResult(Unit.Default);
                         else
-                            source.TrySetException(new BleException($"Failed to write characteristic {x.Item3}"));
+                            source.TrySetException(new BleException($"Failed to write characteristic {x.status}"));
                     });
 
                 // Default write type asks for a response, so OnCharacteristicWrite arrives and
