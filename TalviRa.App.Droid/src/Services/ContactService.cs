@@ -68,13 +68,11 @@ namespace TalviRa.App.Droid.Services
         private static Contact CreateContact(ICursor cursor, Context context)
         {
             var id = GetString(cursor, "_id");
-            var contact = new Contact(GetString(cursor, "display_name") ?? string.Empty,
+            return new Contact(GetString(cursor, "display_name") ?? string.Empty,
                 GetEmails(context, id ?? string.Empty), GetPhoneNumbers(context, id ?? string.Empty))
             {
                 PhotoStream = GetPhotoStream(cursor)
             };
-
-            return contact;
         }
 
         /// <summary>
@@ -136,8 +134,7 @@ namespace TalviRa.App.Droid.Services
         {
             while (cursor?.MoveToNext() ?? false)
             {
-                var item = GetString(cursor, key);
-                yield return item;
+                yield return GetString(cursor, key);
             }
         }
 

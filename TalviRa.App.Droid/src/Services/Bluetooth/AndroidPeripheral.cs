@@ -271,8 +271,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
                 .Replace(":", String.Empty)
                 .HexStringToByteArray()
                 .CopyTo(bytes, 10);
-            var uuid = new Guid(bytes);
-            return uuid;
+            return new Guid(bytes);
         }
 
         /// <summary>
