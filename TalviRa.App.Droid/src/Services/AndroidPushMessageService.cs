@@ -3,6 +3,7 @@ using Firebase.Messaging;
 using TalviRa.Abstractions;
 using TalviRa.App.Abstractions;
 using Prism;
+using Prism.Ioc;
 using StorageKey = TalviRa.App.Abstractions.StorageKey;
 
 namespace TalviRa.App.Droid.Services
@@ -24,9 +25,9 @@ namespace TalviRa.App.Droid.Services
         // Otherwise Current or Resolve would fail.
         public AndroidPushMessageService()
         {
-            _logger = (ILogger) PrismApplicationBase.Current.Container.Resolve(typeof(ILogger));
-            _storage = (IStorage) PrismApplicationBase.Current.Container.Resolve(typeof(IStorage));
-            _pushMessageService = (IPushMessageService) PrismApplicationBase.Current.Container.Resolve(typeof(IPushMessageService));
+            _logger = PrismApplicationBase.Current.Container.Resolve<ILogger>();
+            _storage = PrismApplicationBase.Current.Container.Resolve<IStorage>();
+            _pushMessageService = PrismApplicationBase.Current.Container.Resolve<IPushMessageService>();
         }
         // Persists the token so other code can read it later under StorageKey.PushToken.
         public override void OnNewToken(string token)
