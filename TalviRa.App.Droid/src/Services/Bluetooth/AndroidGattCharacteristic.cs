@@ -31,7 +31,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
         /// Shared in-flight subscription, so concurrent callers wait on one descriptor write
         /// instead of starting several.
         /// </summary>
-        IObservable<Unit> _subscribeObserver;
+        IObservable<Unit> _subscribeObservable;
 
 
         public AndroidGattCharacteristic(AndroidGattService service, BluetoothGattCharacteristic nativeCharacteristic)
@@ -97,14 +97,14 @@ namespace TalviRa.App.Droid.Services.Bluetooth
             if (IsNotifying)
                 return Observable.Return(Unit.Default);
 
-            if (_subscribeObserver != null)
-                return _subscribeObserver;
+            if (_subscribeObservable != null)
+                return _subscribeObservable;
 
 
             // Local notification routing must be enabled before the configuration descriptor
             // write, or the peripheral may send values the stack never delivers. If no
             // configuration descriptor exists, FirstAsync fails the sequence.
-            _subscribeObserver = this
+            _subscribeObservable = this
                 .DiscoverDescriptors()
                 .FirstAsync(x => x.Uuid == ClientCharacteristicConfigurationDescriptor)
                 .Do(_ => Peripheral.Gatt?.SetCharacteristicNotification(_native, true))
@@ -118,7 +118,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
                 .RefCount();
 
 
-            return _subscribeObserver;
+            return _subscribeObservable;
         }
 
 

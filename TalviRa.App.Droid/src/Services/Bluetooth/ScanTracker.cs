@@ -40,13 +40,13 @@ namespace TalviRa.App.Droid.Services.Bluetooth
         /// </summary>
         public override string ToString()
         {
-            var strings = new List<DateTime>();
+            var slots = new List<DateTime>();
 
             for (var i = 0; i < Size; i++)
             {
-                strings.Add(_times[(_index + i) % Size]);
+                slots.Add(_times[(_index + i) % Size]);
             }
-            return String.Join(", ", strings);
+            return String.Join(", ", slots);
         }
     }
 }
