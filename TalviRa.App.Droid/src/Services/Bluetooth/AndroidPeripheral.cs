@@ -302,7 +302,7 @@ namespace TalviRa.App.Droid.Services.Bluetooth
 
                     switch ((int)args.status)
                     {
-                        case 0: // success
+                        case (int)GattStatus.Success:
                             // After a clean disconnect, the Disconnected state is published only
                             // after this delay, which holds back IfOrWhenDisconnected and so a
                             // quick reconnect.
