@@ -58,8 +58,6 @@ namespace TalviRa.App.Droid
         {
             //TabLayoutResource and ToolbarResource needs to set BEFORE call base.OnCreate(savedInstanceState);
             FormsAppCompatActivity.TabLayoutResource = Resource.Layout.Tabbar;
-            // These must be set before base.OnCreate, which reads them when it inflates the tab
-            // bar and toolbar.
             FormsAppCompatActivity.ToolbarResource = Resource.Layout.Toolbar;
 
             base.OnCreate(savedInstanceState);
